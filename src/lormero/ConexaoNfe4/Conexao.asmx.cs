@@ -15,7 +15,6 @@ using System.Security.Cryptography;
 using System.ServiceModel;
 using lormero.ConexaoNfe4.lormeRoServico;
 using NFe.Servicos;
-using NFe.Servicos.Retorno;
 using NFe.Wsdl;
 using Newtonsoft.Json;
 using System.Text;

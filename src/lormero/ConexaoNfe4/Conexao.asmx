@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="Conexao.asmx.cs" Class="lormero.ConexaoNfe4.Conexao" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ConexaoItau.asmx.cs" Class="lormero.ConexaoNfe4.ConexaoItau" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ConexaoNuvemShop.asmx.cs" Class="lormero.ConexaoNfe4.ConexaoNuvemShop" %>

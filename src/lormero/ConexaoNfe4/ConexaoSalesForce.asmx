@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ConexaoSalesForce.asmx.cs" Class="lormero.ConexaoNfe4.ConexaoSalesForce" %>

@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ConexaoWoocommerce.cs" Class="lormero.ConexaoNfe4.ConexaoWoocommerce" %>

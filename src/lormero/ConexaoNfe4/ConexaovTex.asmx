@@ -1,0 +1,1 @@
+<%@ WebService Language="C#" CodeBehind="ConexaovTex.asmx.cs" Class="lormero.ConexaoNfe4.ConexaovTex" %>

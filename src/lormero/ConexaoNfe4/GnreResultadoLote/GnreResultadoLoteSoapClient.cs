@@ -1,0 +1,74 @@
+namespace lormero.ConexaoNfe4.GnreResultadoLote {
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ServiceModel.ServiceContractAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote", ConfigurationName="GnreResultadoLote.GnreResultadoLoteSoap")]
+    public interface GnreResultadoLoteSoap {
+        
+        [System.ServiceModel.OperationContractAttribute(Action="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote/consultar", ReplyAction="*")]
+        [System.ServiceModel.XmlSerializerFormatAttribute(SupportFaults=true)]
+        consultarResponse consultar(consultarRequest request);
+    }
+    
+    [System.Serializable()]
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1055.0")]
+    [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote")]
+    public partial class gnreCabecMsg {
+        
+        private string versaoDadosField;
+        
+        public string versaoDados {
+            get {
+                return this.versaoDadosField;
+            }
+            set {
+                this.versaoDadosField = value;
+            }
+        }
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class consultarRequest {
+        
+        [System.ServiceModel.MessageHeaderAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote")]
+        public gnreCabecMsg gnreCabecMsg;
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote")]
+        public System.Xml.XmlNode gnreDadosMsg;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+    [System.ServiceModel.MessageContractAttribute(IsWrapped=false)]
+    public partial class consultarResponse {
+        
+        [System.ServiceModel.MessageBodyMemberAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote", Order=0)]
+        [System.Xml.Serialization.XmlElementAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreResultadoLote")]
+        public System.Xml.XmlNode gnreRespostaMsg;
+    }
+    
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "4.0.0.0")]
+    public class GnreResultadoLoteSoapClient : System.ServiceModel.ClientBase<GnreResultadoLoteSoap>, GnreResultadoLoteSoap {
+        
+        public GnreResultadoLoteSoapClient() {
+        }
+        
+        [System.ComponentModel.EditorBrowsableAttribute(System.ComponentModel.EditorBrowsableState.Advanced)]
+        consultarResponse GnreResultadoLoteSoap.consultar(consultarRequest request) {
+            return base.Channel.consultar(request);
+        }
+        
+        public System.Xml.XmlNode consultar(gnreCabecMsg gnreCabecMsg, System.Xml.XmlNode gnreDadosMsg) {
+            consultarRequest inValue = new consultarRequest();
+            inValue.gnreCabecMsg = gnreCabecMsg;
+            inValue.gnreDadosMsg = gnreDadosMsg;
+            consultarResponse retVal = ((GnreResultadoLoteSoap)(this)).consultar(inValue);
+            return retVal.gnreRespostaMsg;
+        }
+    }
+}

@@ -1,0 +1,71 @@
+#!/usr/bin/env bash
+# Builds the site, makes the certificates it needs and serves it on loopback:
+# mono-fastcgi-server4 (FastCGI on 127.0.0.1:9091) behind nginx (http://127.0.0.1:8090/).
+# Run again to restart; `bash start.sh stop` stops what it started.
+set -euo pipefail
+ROOT=$(cd "$(dirname "$0")" && pwd)
+SITE=$ROOT/src/lormero/ConexaoNfe4
+RUN=$ROOT/.run
+PORT=8090
+FCGI=9091
+
+stop() {
+  for p in "$RUN"/*.pid; do
+    [ -f "$p" ] && kill "$(cat "$p")" 2>/dev/null || true
+    rm -f "$p"
+  done
+  sleep 1
+}
+stop
+[ "${1:-}" = stop ] && exit 0
+mkdir -p "$RUN/nginx" "$SITE/Certificados"
+
+dotnet build "$SITE" -nologo -v q
+
+# Certificado do site (LORMERO.CER em caminhoFisico), autoassinado
+if [ ! -f "$SITE/Certificados/LORMERO.CER" ]; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=LORMERO/O=lormero" \
+    -keyout "$RUN/LORMERO.key" -out "$SITE/Certificados/LORMERO.CER" 2>/dev/null
+fi
+
+cat > "$RUN/nginx.conf" <<CONF
+user root;
+worker_processes 1;
+pid $RUN/nginx.pid;
+error_log $RUN/nginx/error.log;
+events { worker_connections 256; }
+http {
+  access_log off;
+  client_body_temp_path $RUN/nginx/body;
+  fastcgi_temp_path $RUN/nginx/fastcgi;
+  proxy_temp_path $RUN/nginx/proxy;
+  client_max_body_size 50m;
+  server {
+    listen 127.0.0.1:$PORT;
+    root $SITE;
+    location / {
+      include /etc/nginx/fastcgi_params;
+      fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name;
+      fastcgi_param PATH_INFO "";
+      fastcgi_read_timeout 600s;
+      fastcgi_pass 127.0.0.1:$FCGI;
+    }
+  }
+}
+CONF
+
+cd "$SITE"
+MONO_IOMAP=all nohup fastcgi-mono-server4 /applications=/:"$SITE" /socket=tcp:127.0.0.1:$FCGI \
+  > "$RUN/fastcgi.log" 2>&1 &
+echo $! > "$RUN/fastcgi.pid"
+nginx -c "$RUN/nginx.conf"
+
+for i in $(seq 1 120); do
+  if curl -sf -o /dev/null "http://127.0.0.1:$PORT/Conexao.asmx?wsdl"; then
+    echo "ConexaoNfe4 em http://127.0.0.1:$PORT/"
+    exit 0
+  fi
+  sleep 1
+done
+echo "o site não respondeu; veja $RUN/fastcgi.log" >&2
+exit 1

@@ -1,0 +1,47 @@
+using System.IO.Compression;
+
+namespace ConexaoNfe4.Tests;
+
+public class SiteTests
+{
+    [Fact]
+    public void Descompactar_returns_the_label_text_and_removes_both_files()
+    {
+        var pasta = Directory.CreateTempSubdirectory().FullName;
+        var zip = Path.Combine(pasta, "etiqueta.zip");
+        using (var arquivo = ZipFile.Open(zip, ZipArchiveMode.Create))
+        {
+            using (var w = new StreamWriter(arquivo.CreateEntry("controle.pdf").Open())) w.Write("%PDF");
+            using (var w = new StreamWriter(arquivo.CreateEntry("Etiqueta de envio.txt").Open())) w.Write("^XA etiqueta 42 ^XZ");
+        }
+        var destino = Path.Combine(pasta, "saida");
+
+        var texto = Soap.Text("Conexao", "Descompactar", ("Origem", zip), ("Destino", destino));
+
+        Assert.Equal("^XA etiqueta 42 ^XZ", texto);
+        Assert.False(File.Exists(Path.Combine(destino, "controle.pdf")));
+        Assert.False(File.Exists(Path.Combine(destino, "Etiqueta de envio.txt")));
+    }
+
+    [Fact]
+    public void Certificado_returns_the_site_certificate()
+    {
+        Assert.Contains("CN=LORMERO", Soap.Text("Conexao", "Certificado"));
+    }
+
+    [Fact]
+    public void RetornaCertificadoNomeString_without_the_certificate_returns_the_error()
+    {
+        var pasta = Directory.CreateTempSubdirectory().FullName;
+
+        Assert.Contains("CERTIFICADO.PFX", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("caminho", pasta)));
+    }
+
+    [Fact]
+    public void A_wrong_token_faults()
+    {
+        var fault = Assert.Throws<SoapFault>(() => Soap.Call("Conexao", "AutorizacaoParam",
+            ("Token", "errado"), ("strURL", "http://127.0.0.1:1/"), ("XML", "")));
+        Assert.Contains("Token Invalido.", fault.Message);
+    }
+}
