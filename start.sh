@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
-# Builds the site, makes the certificates it needs and serves it on loopback:
-# mono-fastcgi-server4 (FastCGI on 127.0.0.1:9091) behind nginx (http://127.0.0.1:8090/).
+# Builds the site and the stand-ins, makes the certificates they need and serves them on loopback:
+# the stand-ins (stubs/, http://127.0.0.1:8091/), then the site: mono-fastcgi-server4 (FastCGI on
+# 127.0.0.1:9091) behind nginx (http://127.0.0.1:8090/).
 # Run again to restart; `bash start.sh stop` stops what it started.
 set -euo pipefail
 ROOT=$(cd "$(dirname "$0")" && pwd)
@@ -8,6 +9,7 @@ SITE=$ROOT/src/lormero/ConexaoNfe4
 RUN=$ROOT/.run
 PORT=8090
 FCGI=9091
+STUBS=8091
 
 stop() {
   for p in "$RUN"/*.pid; do
@@ -21,12 +23,21 @@ stop
 mkdir -p "$RUN/nginx" "$SITE/Certificados"
 
 dotnet build "$SITE" -nologo -v q
+dotnet build "$ROOT/stubs" -nologo -v q -o "$RUN/stubs"
 
-# Certificado do site (LORMERO.CER em caminhoFisico), autoassinado
-if [ ! -f "$SITE/Certificados/LORMERO.CER" ]; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=LORMERO/O=lormero" \
-    -keyout "$RUN/LORMERO.key" -out "$SITE/Certificados/LORMERO.CER" 2>/dev/null
-fi
+# Certificados autoassinados: o do site (LORMERO.CER em caminhoFisico) e o do cliente (CERTIFICADO.PFX)
+certificado() { # nome, extensão do .pfx, assunto, senha do .pfx
+  [ -f "$SITE/Certificados/$1.$2" ] && return
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "$3" \
+    -keyout "$RUN/$1.key" -out "$SITE/Certificados/$1.CER" 2>/dev/null
+  openssl pkcs12 -export -legacy -in "$SITE/Certificados/$1.CER" -inkey "$RUN/$1.key" \
+    -out "$SITE/Certificados/$1.$2" -passout "pass:$4"
+}
+certificado LORMERO pfx "/CN=LORMERO/O=lormero" "<CERTIFICATE_PASSWORD>"
+certificado CERTIFICADO PFX "/CN=CLIENTE/O=lormero" "<CLIENT_CERTIFICATE_PASSWORD>"
+
+nohup dotnet "$RUN/stubs/Stubs.dll" $STUBS > "$RUN/stubs.log" 2>&1 &
+echo $! > "$RUN/stubs.pid"
 
 cat > "$RUN/nginx.conf" <<CONF
 user root;

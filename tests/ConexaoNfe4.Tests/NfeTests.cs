@@ -1,0 +1,113 @@
+using System.Xml.Linq;
+
+namespace ConexaoNfe4.Tests;
+
+public class NfeTests
+{
+    static readonly XNamespace Nfe = "http://www.portalfiscal.inf.br/nfe";
+
+    static XElement X(string name, params object[] content) =>
+        new(Nfe + name, content.Select(c => c is ValueTuple<string, string> t ? new XElement(Nfe + t.Item1, t.Item2) : c));
+
+    static XElement Result(string method, params (string, object)[] args) =>
+        XElement.Parse(Soap.Text("Conexao", method, [("Token", Soap.Token), .. args]));
+
+    static string V(XElement xml, string name) => xml.Descendants(Nfe + name).First().Value;
+
+    static string NovaChave() => "41" + Random.Shared.NextInt64(10_000_000_000, 99_999_999_999).ToString().PadLeft(42, '0');
+
+    static XElement Evento(string chave) =>
+        X("envEvento", new XAttribute("versao", "1.00"), ("idLote", "1"),
+            X("evento", new XAttribute("versao", "1.00"), X("infEvento", new XAttribute("Id", "ID110111" + chave + "01"),
+                ("cOrgao", "41"), ("tpAmb", "2"), ("CNPJ", "12345678000195"), ("chNFe", chave), ("dhEvento", "2026-12-13T10:00:00-03:00"),
+                ("tpEvento", "110111"), ("nSeqEvento", "1"), ("verEvento", "1.00"),
+                X("detEvento", new XAttribute("versao", "1.00"), ("descEvento", "Cancelamento"), ("nProt", "141000000000001"), ("xJust", "Pedido cancelado pelo cliente")))));
+
+    static XElement ConsSitNFe(string chave) =>
+        X("consSitNFe", new XAttribute("versao", "4.00"), ("tpAmb", "2"), ("xServ", "CONSULTAR"), ("chNFe", chave));
+
+    [Fact]
+    public void StatusServico_answers_from_the_configured_endpoint()
+    {
+        var ret = XElement.Parse(Soap.Text("Conexao", "StatusServico"));
+
+        Assert.Equal("107", V(ret, "cStat"));
+        Assert.Equal("35", V(ret, "cUF"));
+    }
+
+    [Fact]
+    public void StatusServicoParam_answers_from_the_url_given()
+    {
+        var ret = Result("StatusServicoParam", ("strURL", Site.Sefaz + "NFeStatusServico4"),
+            ("XML", X("consStatServ", new XAttribute("versao", "4.00"), ("tpAmb", "2"), ("cUF", "41"), ("xServ", "STATUS"))));
+
+        Assert.Equal("107", V(ret, "cStat"));
+        Assert.Equal("41", V(ret, "cUF"));
+        Assert.Equal("2", V(ret, "tpAmb"));
+    }
+
+    [Fact]
+    public void An_authorized_note_has_its_result_its_protocol_and_takes_an_event()
+    {
+        var chave = NovaChave();
+        var lote = X("enviNFe", new XAttribute("versao", "4.00"), ("idLote", "1"), ("indSinc", "0"),
+            X("NFe", X("infNFe", new XAttribute("Id", "NFe" + chave), new XAttribute("versao", "4.00"),
+                X("ide", ("cUF", "41"), ("nNF", "1"), ("tpAmb", "2")))));
+
+        var enviado = Result("AutorizacaoParam", ("strURL", Site.Sefaz + "NFeAutorizacao4"), ("XML", lote));
+        Assert.Equal("103", V(enviado, "cStat"));
+
+        var recibo = Result("RetornoAutorizacaoParam", ("strURL", Site.Sefaz + "NFeRetAutorizacao4"),
+            ("XML", X("consReciNFe", new XAttribute("versao", "4.00"), ("tpAmb", "2"), ("nRec", V(enviado, "nRec")))));
+        Assert.Equal("104", V(recibo, "cStat"));
+        var protocolo = recibo.Descendants(Nfe + "infProt").Single();
+        Assert.Equal(chave, V(protocolo, "chNFe"));
+        Assert.Equal("100", V(protocolo, "cStat"));
+
+        var consulta = Result("ConsultaNFParam", ("strURL", Site.Sefaz + "NFeConsultaProtocolo4"), ("XML", ConsSitNFe(chave)));
+        Assert.Equal("100", V(consulta, "cStat"));
+        Assert.Equal(V(protocolo, "nProt"), V(consulta, "nProt"));
+
+        var evento = Result("RecepcaoEventoParam", ("strURL", Site.Sefaz + "NFeRecepcaoEvento4"), ("XML", Evento(chave)));
+        Assert.Equal("128", V(evento, "cStat"));
+        var retEvento = evento.Descendants(Nfe + "retEvento").Single();
+        Assert.Equal("135", V(retEvento, "cStat"));
+        Assert.Equal("110111", V(retEvento, "tpEvento"));
+    }
+
+    [Fact]
+    public void An_unknown_key_is_not_found_by_query_or_event()
+    {
+        var chave = NovaChave();
+
+        var consulta = Result("ConsultaNFParam", ("strURL", Site.Sefaz + "NFeConsultaProtocolo4"), ("XML", ConsSitNFe(chave)));
+        var evento = Result("RecepcaoEventoParam", ("strURL", Site.Sefaz + "NFeRecepcaoEvento4"), ("XML", Evento(chave)));
+
+        Assert.Equal("217", V(consulta, "cStat"));
+        Assert.Equal("217", V(evento.Descendants(Nfe + "retEvento").Single(), "cStat"));
+    }
+
+    [Fact]
+    public void InutilizacaoParam_voids_the_range_asked()
+    {
+        var ret = Result("InutilizacaoParam", ("strURL", Site.Sefaz + "NFeInutilizacao4"),
+            ("XML", X("inutNFe", new XAttribute("versao", "4.00"), X("infInut", new XAttribute("Id", "ID41261234567800019555001000000010000000020"),
+                ("tpAmb", "2"), ("xServ", "INUTILIZAR"), ("cUF", "41"), ("ano", "26"), ("CNPJ", "12345678000195"), ("mod", "55"),
+                ("serie", "1"), ("nNFIni", "10"), ("nNFFin", "20"), ("xJust", "Falha na numeracao do sistema")))));
+
+        Assert.Equal("102", V(ret, "cStat"));
+        Assert.Equal(("12345678000195", "10", "20"), (V(ret, "CNPJ"), V(ret, "nNFIni"), V(ret, "nNFFin")));
+    }
+
+    [Fact]
+    public void ConsultaCadastroParam_opens_the_client_certificate_and_answers_the_registry()
+    {
+        var ret = Result("ConsultaCadastroParam", ("strURL", Site.Sefaz + "CadConsultaCadastro4"),
+            ("XML", X("ConsCad", new XAttribute("versao", "2.00"), X("infCons", ("xServ", "CONS-CAD"), ("UF", "PR"), ("CNPJ", "12345678000195")))),
+            ("CaminhoCliente", Site.Certificados), ("codigo", Site.Encrypt(Site.SenhaCliente)));
+
+        Assert.Equal("111", V(ret, "cStat"));
+        var cadastro = ret.Descendants(Nfe + "infCad").Single();
+        Assert.Equal(("12345678000195", "PR"), (V(cadastro, "CNPJ"), V(cadastro, "UF")));
+    }
+}
