@@ -116,7 +116,30 @@ namespace lormero.ConexaoNfe4
         {
             string strRetorno = string.Empty;
 
+            try
+            {
+                if (string.IsNullOrEmpty(token))
+                    token = ObterToken();
 
+                using (var httpClient = CriarHttpClient(token))
+                {
+                    string tipoKey = isHomologacao ? "?gw-app-key=" : "?gw-dev-app-key=";
+                    var alteracao = new { numeroConvenio = numeroConvenio, indicadorAlterarSeuNumero = "S", alteracaoSeuNumero = new { codigoSeuNumero = nroDoc } };
+                    var request = new HttpRequestMessage(new HttpMethod("PATCH"), "https://" + urlRoot + "/cobrancas/v2/boletos/" + id + tipoKey + appKey);
+                    request.Content = new StringContent(JsonConvert.SerializeObject(alteracao), Encoding.UTF8, "application/json");
+
+                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                    var response = httpClient.SendAsync(request).Result;
+
+                    var objRetorno = new { StatusCode = response.StatusCode, Conteudo = response.Content.ReadAsStringAsync().Result, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
+                    strRetorno = JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
+                }
+            }
+            catch (Exception ex)
+            {
+                var objRetorno = new { StatusCode = HttpStatusCode.BadRequest, Conteudo = ex.Message, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
+                strRetorno = JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
+            }
 
             return strRetorno;
         }
