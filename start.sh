@@ -25,18 +25,40 @@ mkdir -p "$RUN/nginx" "$SITE/Certificados"
 dotnet build "$SITE" -nologo -v q
 dotnet build "$ROOT/stubs" -nologo -v q -o "$RUN/stubs"
 
-# Certificados autoassinados: o do site (LORMERO.CER em caminhoFisico) e o do cliente (CERTIFICADO.PFX)
-certificado() { # nome, extensão do .pfx, assunto, senha do .pfx
-  [ -f "$SITE/Certificados/$1.$2" ] && return
+# Certificados autoassinados: o do site (LORMERO.CER em caminhoFisico, LORMERO.pfx na pasta do site)
+# e o do cliente (Certificados/CERTIFICADO.PFX)
+certificado() { # nome, .pfx, assunto, senha do .pfx
+  [ -f "$2" ] && return
   openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "$3" \
     -keyout "$RUN/$1.key" -out "$SITE/Certificados/$1.CER" 2>/dev/null
   openssl pkcs12 -export -legacy -in "$SITE/Certificados/$1.CER" -inkey "$RUN/$1.key" \
-    -out "$SITE/Certificados/$1.$2" -passout "pass:$4"
+    -out "$2" -passout "pass:$4"
 }
-certificado LORMERO pfx "/CN=LORMERO/O=lormero" "<CERTIFICATE_PASSWORD>"
-certificado CERTIFICADO PFX "/CN=CLIENTE/O=lormero" "<CLIENT_CERTIFICATE_PASSWORD>"
+certificado LORMERO "$SITE/LORMERO.pfx" "/CN=LORMERO/O=lormero" "<CERTIFICATE_PASSWORD>"
+certificado CERTIFICADO "$SITE/Certificados/CERTIFICADO.PFX" "/CN=CLIENTE/O=lormero" "<CLIENT_CERTIFICATE_PASSWORD>"
 
-nohup dotnet "$RUN/stubs/Stubs.dll" $STUBS > "$RUN/stubs.log" 2>&1 &
+# Os hosts fixos que o código chama apontam para os stand-ins, com HTTPS por uma CA local
+HOSTS="www.nfe.fazenda.gov.br nfe.sefa.pr.gov.br homologacao.nfe.sefa.pr.gov.br www.gnre.pe.gov.br www.testegnre.pe.gov.br
+  api.bb.com.br api.hm.bb.com.br oauth.bb.com.br oauth.hm.bb.com.br"
+for h in $HOSTS; do
+  grep -qE "^127\.0\.0\.1[[:space:]]+$h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
+done
+CA=/usr/local/share/ca-certificates/conexaonfe4-stubs.crt
+if [ ! -f "$RUN/ca.key" ] || ! cmp -s "$RUN/ca.crt" "$CA"; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=ConexaoNfe4 stubs CA" \
+    -keyout "$RUN/ca.key" -out "$RUN/ca.crt" 2>/dev/null
+  cp "$RUN/ca.crt" "$CA"
+  update-ca-certificates >/dev/null 2>&1
+  rm -f "$RUN/stubs.crt"
+fi
+if [ ! -f "$RUN/stubs.crt" ]; then
+  SAN=$(printf 'DNS:%s,' $HOSTS)
+  openssl req -newkey rsa:2048 -nodes -subj "/CN=stubs" -keyout "$RUN/stubs.key" -out "$RUN/stubs.csr" 2>/dev/null
+  openssl x509 -req -in "$RUN/stubs.csr" -CA "$RUN/ca.crt" -CAkey "$RUN/ca.key" -CAcreateserial -days 3650 \
+    -extfile <(printf 'subjectAltName=%s\nextendedKeyUsage=serverAuth' "${SAN%,}") -out "$RUN/stubs.crt" 2>/dev/null
+fi
+
+nohup dotnet "$RUN/stubs/Stubs.dll" $STUBS "$RUN/stubs.crt" "$RUN/stubs.key" > "$RUN/stubs.log" 2>&1 &
 echo $! > "$RUN/stubs.pid"
 
 cat > "$RUN/nginx.conf" <<CONF

@@ -8,14 +8,17 @@ namespace lormero.ConexaoNfe4.GnreConfigUF {
         consultarResponse consultar(consultarRequest request);
     }
     
-    [System.Serializable()]
+    // Mono writes message headers with the DataContractSerializer: the DataContract attributes give
+    // them the same versaoDados element that the XmlType attribute gives under .NET.
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Xml", "4.6.1055.0")]
     [System.Xml.Serialization.XmlTypeAttribute(AnonymousType=true, Namespace="http://www.gnre.pe.gov.br/webservice/GnreConfigUF")]
+    [System.Runtime.Serialization.DataContractAttribute(Namespace="http://www.gnre.pe.gov.br/webservice/GnreConfigUF")]
     public partial class gnreCabecMsg {
         
         private string versaoDadosField;
         
+        [System.Runtime.Serialization.DataMemberAttribute()]
         public string versaoDados {
             get {
                 return this.versaoDadosField;
