@@ -43,22 +43,26 @@ HOSTS="www.nfe.fazenda.gov.br nfe.sefa.pr.gov.br homologacao.nfe.sefa.pr.gov.br 
 for h in $HOSTS; do
   grep -qE "^127\.0\.0\.1[[:space:]]+$h\$" /etc/hosts || echo "127.0.0.1 $h" >> /etc/hosts
 done
+# A CA e o certificado dos stand-ins ficam na máquina, fora do checkout: um só para todo clone
+PKI=/var/lib/conexaonfe4
 CA=/usr/local/share/ca-certificates/conexaonfe4-stubs.crt
-if [ ! -f "$RUN/ca.key" ] || ! cmp -s "$RUN/ca.crt" "$CA"; then
-  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=ConexaoNfe4 stubs CA" \
-    -keyout "$RUN/ca.key" -out "$RUN/ca.crt" 2>/dev/null
-  cp "$RUN/ca.crt" "$CA"
+mkdir -p "$PKI"
+if [ ! -f "$PKI/ca.key" ] || ! cmp -s "$PKI/ca.crt" "$CA"; then
+  openssl req -x509 -newkey rsa:2048 -nodes -days 3650 -subj "/CN=ConexaoNfe4 stubs CA $(date +%s)" \
+    -keyout "$PKI/ca.key" -out "$PKI/ca.crt" 2>/dev/null
+  cp "$PKI/ca.crt" "$CA"
   update-ca-certificates >/dev/null 2>&1
-  rm -f "$RUN/stubs.crt"
+  cert-sync --quiet /etc/ssl/certs/ca-certificates.crt >/dev/null 2>&1
+  rm -f "$PKI/stubs.crt"
 fi
-if [ ! -f "$RUN/stubs.crt" ]; then
+if [ ! -f "$PKI/stubs.crt" ]; then
   SAN=$(printf 'DNS:%s,' $HOSTS)
-  openssl req -newkey rsa:2048 -nodes -subj "/CN=stubs" -keyout "$RUN/stubs.key" -out "$RUN/stubs.csr" 2>/dev/null
-  openssl x509 -req -in "$RUN/stubs.csr" -CA "$RUN/ca.crt" -CAkey "$RUN/ca.key" -CAcreateserial -days 3650 \
-    -extfile <(printf 'subjectAltName=%s\nextendedKeyUsage=serverAuth' "${SAN%,}") -out "$RUN/stubs.crt" 2>/dev/null
+  openssl req -newkey rsa:2048 -nodes -subj "/CN=stubs" -keyout "$PKI/stubs.key" -out "$PKI/stubs.csr" 2>/dev/null
+  openssl x509 -req -in "$PKI/stubs.csr" -CA "$PKI/ca.crt" -CAkey "$PKI/ca.key" -CAcreateserial -days 3650 \
+    -extfile <(printf 'subjectAltName=%s\nextendedKeyUsage=serverAuth' "${SAN%,}") -out "$PKI/stubs.crt" 2>/dev/null
 fi
 
-nohup dotnet "$RUN/stubs/Stubs.dll" $STUBS "$RUN/stubs.crt" "$RUN/stubs.key" > "$RUN/stubs.log" 2>&1 &
+nohup dotnet "$RUN/stubs/Stubs.dll" $STUBS "$PKI/stubs.crt" "$PKI/stubs.key" > "$RUN/stubs.log" 2>&1 &
 echo $! > "$RUN/stubs.pid"
 
 cat > "$RUN/nginx.conf" <<CONF
