@@ -298,10 +298,8 @@ namespace lormero.ConexaoNfe4
                             {
                                 // Punctuation is stripped only to measure length: 11 digits is
                                 // treated as a CPF and anything else as a CNPJ. The stored value
-                                // keeps its original formatting. Example: 123.456.789-09 still has
-                                // its dots after stripping, so its length is 14 and it is classed
-                                // as a CNPJ.
-                                if (ClienteVendedor.CPF_CNPJ__c.Replace("-", "").Replace("/", "").Length == 11)
+                                // keeps its original formatting.
+                                if (ClienteVendedor.CPF_CNPJ__c.Replace("-", "").Replace("/", "").Replace(".", "").Length == 11)
                                     drPedido["cpf"] = ClienteVendedor.CPF_CNPJ__c;
                                 else
                                     drPedido["cnpj"] = ClienteVendedor.CPF_CNPJ__c;
@@ -798,10 +796,9 @@ namespace lormero.ConexaoNfe4
                                 n.CodProd_ERP__c = skuCodigo;
                                 n.Name = produtoName;
                                 n.NCM__c = produtoNCM ;
-                                // On update the weight is parsed without the comma swap and
-                                // multiplied by 1000. Example: 0.25 kg becomes 250 grams under an
-                                // invariant-style culture.
-                                n.Peso_em_gramas__c = Convert.ToDouble(produtoPesoEmbalagem) * 1000;
+                                // The weight comes in kilograms and is stored in grams. Example:
+                                // 0.25 becomes 250.
+                                n.Peso_em_gramas__c = Convert.ToDouble(produtoPesoEmbalagem.Replace('.', ',')) * 1000;
                                 n.Peso_em_gramas__cSpecified = true;
                                 n.Cest__c = especificacaoST == "" ? Convert.ToDouble("0") : Convert.ToDouble(especificacaoST.Replace('.', ','));
                                 n.Cest__cSpecified = true;
@@ -838,9 +835,8 @@ namespace lormero.ConexaoNfe4
                             n.ProductCode = skuCodigo;
                             n.CodProd_ERP__c = skuCodigo;
                             n.NCM__c = produtoNCM;
-                            // On create the weight is stored as parsed, without the ×1000 applied
-                            // in the update branch.
-                            n.Peso_em_gramas__c = Convert.ToDouble(produtoPesoEmbalagem.Replace('.', ','));
+                            // The weight is stored in grams, as in the update branch.
+                            n.Peso_em_gramas__c = Convert.ToDouble(produtoPesoEmbalagem.Replace('.', ',')) * 1000;
                             n.Peso_em_gramas__cSpecified = true;                      
                             n.Description = "Quantidade em Estoque: " + produtoEstoque + ", Valor do Produto: " + produtoPreçoVenda;
                             SaveResult[] saveResults = binding.create(new sObject[] { n });
@@ -918,8 +914,8 @@ namespace lormero.ConexaoNfe4
 
                 Contact Contato = new Contact();
 
-                // The address and phone variables are declared outside the loop, so an owner with
-                // missing fields inherits the values left by the previous owner.
+                // The address and phone variables are declared outside the loop and emptied for
+                // each owner, so an owner with missing fields gets them empty.
                 string x = "";
                 string id_representante = "";
                 string email = "";
@@ -945,6 +941,7 @@ namespace lormero.ConexaoNfe4
                         {
 
 
+                            endereco = cidade = estado = cep = telefone = "";
                             AggregateResult aggregateResult = (AggregateResult)queryResult.records[i];
 
                             string recordIDVALUE = aggregateResult.Any[0].InnerXml;
@@ -1060,9 +1057,8 @@ namespace lormero.ConexaoNfe4
 
                 Contact Contato = new Contact();
 
-                // These variables are shared across accounts. Address fields that are empty on one
-                // account keep the previous account's values, and those values can pass the
-                // completeness check.
+                // These variables are shared across accounts and emptied for each one, so an
+                // account's empty fields never take the previous account's values.
                 string endereco = "";
                 string cidade = "";
                 string estado = "";
@@ -1095,6 +1091,7 @@ namespace lormero.ConexaoNfe4
                         {
                             Account a = (Account)queryResult.records[i];
                             bool IsDeleted = (bool)a.IsDeleted;
+                            endereco = cidade = estado = cep = telefone = nome = email = ddd = ddi = bairro = numero = complemento = "";
 
                             if (!IsDeleted)
                             {
@@ -1361,9 +1358,7 @@ namespace lormero.ConexaoNfe4
 
                         u.Id = a.Id;
 
-                        // Days and the overdue total are parsed without the '.'→',' swap the other
-                        // amounts get, so their format must already match the server culture.
-                        u.Dias_em_atraso__c = atrasodias == "" ? Convert.ToDouble(0) : Convert.ToDouble(atrasodias);
+                        u.Dias_em_atraso__c = atrasodias == "" ? Convert.ToDouble(0) : Convert.ToDouble(atrasodias.Replace('.', ','));
                         u.Dias_em_atraso__cSpecified = true;
 
                         u.Total_de_titulos_a_vencer__c = valorTitulosVencer == "" ? Convert.ToDouble(0) : Convert.ToDouble(valorTitulosVencer.Replace('.', ','));
@@ -1395,7 +1390,7 @@ namespace lormero.ConexaoNfe4
                         if (string.IsNullOrEmpty(u.Empresa_de_Faturamento__c))
                             u.Empresa_de_Faturamento__c = "Pro Skin";
 
-                        u.Total_em_atraso__c = valorTotalemAtraso == "" ? Convert.ToDouble(0) : Convert.ToDouble(valorTotalemAtraso);
+                        u.Total_em_atraso__c = valorTotalemAtraso == "" ? Convert.ToDouble(0) : Convert.ToDouble(valorTotalemAtraso.Replace('.', ','));
                         u.Total_em_atraso__cSpecified = true;
 
                         if (!string.IsNullOrEmpty(creditoAprovado))
