@@ -19,7 +19,7 @@ static class Gnre
         var envelope = await Soap.ReadEnvelope(request);
         var message = Soap.Body(envelope);
         if (Soap.Header(envelope, message.Name.Namespace + "gnreCabecMsg")?.Element(message.Name.Namespace + "versaoDados")?.Value != "1.00")
-            return Soap.Fault(envelope.Name.Namespace, "soap:Client", "gnreCabecMsg/versaoDados 1.00 ausente");
+            return Soap.Fault(envelope.Name.Namespace, "gnreCabecMsg/versaoDados 1.00 ausente");
         var consulta = message.Elements().First();
         string V(string name) => consulta.Element(Ns + name)?.Value;
         XElement answer;

@@ -19,4 +19,5 @@ var app = builder.Build();
 Sefaz.Map(app);
 Gnre.Map(app);
 BancoBrasil.Map(app);
+Crm.Map(app);
 app.Run();

@@ -61,7 +61,7 @@ static class Sefaz
             _ => null,
         };
         if (answer == null)
-            return Soap.Fault(envelope.Name.Namespace, "soap:Client", "Servico desconhecido: " + service);
+            return Soap.Fault(envelope.Name.Namespace, "Servico desconhecido: " + service);
         var result = CteResults.TryGetValue(service, out var name) ? name : "nfeResultMsg";
         return Soap.Reply(envelope.Name.Namespace, new XElement(message.Name.Namespace + result, answer));
     }

@@ -26,13 +26,13 @@ static class Soap
         Results.Text(new XElement(envelopeNs + "Envelope", new XElement(envelopeNs + "Body", content)).ToString(SaveOptions.DisableFormatting),
             ContentType(envelopeNs));
 
-    public static IResult Fault(XNamespace envelopeNs, string code, string message)
+    public static IResult Fault(XNamespace envelopeNs, string message)
     {
         XElement fault = envelopeNs == Soap12
             ? new XElement(envelopeNs + "Fault",
                 new XElement(envelopeNs + "Code", new XElement(envelopeNs + "Value", "soap:Sender")),
-                new XElement(envelopeNs + "Reason", new XElement(envelopeNs + "Text", new XAttribute(XNamespace.Xml + "lang", "en"), code + ": " + message)))
-            : new XElement(envelopeNs + "Fault", new XElement("faultcode", code), new XElement("faultstring", code + ": " + message));
+                new XElement(envelopeNs + "Reason", new XElement(envelopeNs + "Text", new XAttribute(XNamespace.Xml + "lang", "en"), message)))
+            : new XElement(envelopeNs + "Fault", new XElement("faultcode", "soap:Client"), new XElement("faultstring", message));
         var envelope = new XElement(envelopeNs + "Envelope", new XAttribute(XNamespace.Xmlns + "soap", envelopeNs), new XElement(envelopeNs + "Body", fault));
         return Results.Text(envelope.ToString(SaveOptions.DisableFormatting), ContentType(envelopeNs), statusCode: 500);
     }
