@@ -20,4 +20,5 @@ Sefaz.Map(app);
 Gnre.Map(app);
 BancoBrasil.Map(app);
 Crm.Map(app);
+Lojas.Map(app);
 app.Run();

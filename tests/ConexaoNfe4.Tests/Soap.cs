@@ -14,7 +14,7 @@ public static class Soap
     static string Namespace(string service) => service switch
     {
         "Conexao" => "http://www.conexao.example/",
-        "ConexaoWoocommerce" => "http://www.lormero.example/",
+        "ConexaoWoocommerce" or "ConexaovTex" => "http://www.lormero.example/",
         _ => "http://www.lormero.net/",
     };
 
