@@ -98,11 +98,11 @@ echo $! > "$RUN/fastcgi.pid"
 nginx -c "$RUN/nginx.conf"
 
 for i in $(seq 1 120); do
-  if curl -sf -o /dev/null "http://127.0.0.1:$PORT/Conexao.asmx?wsdl"; then
+  if curl -s -o /dev/null "http://127.0.0.1:$STUBS/" && curl -sf -o /dev/null "http://127.0.0.1:$PORT/Conexao.asmx?wsdl"; then
     echo "ConexaoNfe4 em http://127.0.0.1:$PORT/"
     exit 0
   fi
   sleep 1
 done
-echo "o site não respondeu; veja $RUN/fastcgi.log" >&2
+echo "o site ou os stand-ins não responderam; veja $RUN/fastcgi.log e $RUN/stubs.log" >&2
 exit 1

@@ -24,16 +24,18 @@ public class SiteTests
     }
 
     [Fact]
-    public void Certificado_returns_the_site_certificate()
+    public void Certificado_returns_the_site_certificate_and_TLS_the_protocol()
     {
         Assert.Contains("CN=LORMERO", Soap.Text("Conexao", "Certificado"));
+        Assert.Equal("Tls12", Soap.Text("Conexao", "TLS"));
     }
 
     [Fact]
-    public void RetornaCertificadoNomeString_without_the_certificate_returns_the_error()
+    public void RetornaCertificadoNomeString_opens_the_client_certificate_or_returns_the_error()
     {
         var pasta = Directory.CreateTempSubdirectory().FullName;
 
+        Assert.Contains("CN=CLIENTE", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("caminho", Site.Certificados)));
         Assert.Contains("CERTIFICADO.PFX", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("caminho", pasta)));
     }
 
