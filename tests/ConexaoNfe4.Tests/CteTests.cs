@@ -7,8 +7,7 @@ public class CteTests
     static readonly XNamespace Cte = "http://www.portalfiscal.inf.br/cte";
     static readonly string Pfx = Path.Combine(Site.Certificados, "CERTIFICADO.PFX");
 
-    static XElement X(string name, params object[] content) =>
-        new(Cte + name, content.Select(c => c is ValueTuple<string, string> t ? new XElement(Cte + t.Item1, t.Item2) : c));
+    static XElement X(string name, params object[] content) => Site.Xml(Cte, name, content);
 
     static string V(XElement xml, string name) => xml.Descendants(Cte + name).First().Value;
 
@@ -31,7 +30,7 @@ public class CteTests
     [Fact]
     public void An_authorized_CTe_is_found_and_takes_an_event_in_either_environment()
     {
-        var chave = "43" + Random.Shared.NextInt64(10_000_000_000, 99_999_999_999).ToString().PadLeft(42, '0');
+        var chave = Site.NovaChave("43");
         var cte = X("CTe", X("infCte", new XAttribute("Id", "CTe" + chave), new XAttribute("versao", "4.00"),
             X("ide", ("cUF", "43"), ("tpAmb", "2"), ("nCT", "1"))));
 

@@ -10,10 +10,7 @@ public class FixedHostTests
     static readonly XNamespace Gnre = "http://www.gnre.pe.gov.br";
     static readonly XNamespace Lormero = "http://www.lormero.net/";
 
-    static XElement X(string name, params object[] content) =>
-        new(Nfe + name, content.Select(c => c is ValueTuple<string, string> t ? new XElement(Nfe + t.Item1, t.Item2) : c));
-
-    static string NovaChave() => "41" + Random.Shared.NextInt64(10_000_000_000, 99_999_999_999).ToString().PadLeft(42, '0');
+    static XElement X(string name, params object[] content) => Site.Xml(Nfe, name, content);
 
     static XElement Lote(string chave) =>
         X("enviNFe", new XAttribute("versao", "4.00"), ("idLote", "7"), ("indSinc", "0"),
@@ -22,7 +19,7 @@ public class FixedHostTests
     [Fact]
     public void AutorizacaoParamPR_sends_the_zipped_batch_to_the_PR_host()
     {
-        var ret = XElement.Parse(Soap.Text("Conexao", "AutorizacaoParamPR", ("Token", Soap.Token), ("Ambiente", 0), ("objNode", Lote(NovaChave()))));
+        var ret = XElement.Parse(Soap.Text("Conexao", "AutorizacaoParamPR", ("Token", Soap.Token), ("Ambiente", 0), ("objNode", Lote(Site.NovaChave("41")))));
 
         Assert.Equal("103", ret.Element(Nfe + "cStat").Value);
         Assert.Equal("41", ret.Element(Nfe + "cUF").Value);
@@ -32,7 +29,7 @@ public class FixedHostTests
     [Fact]
     public void RecepcaoEventoDestinatario_posts_the_envelope_and_returns_the_answer()
     {
-        var chave = NovaChave();
+        var chave = Site.NovaChave("41");
         Soap.Text("Conexao", "AutorizacaoParam", ("Token", Soap.Token), ("strURL", Site.Sefaz + "NFeAutorizacao4"), ("XML", Lote(chave)));
         XNamespace soap12 = "http://www.w3.org/2003/05/soap-envelope";
         var envelope = new XElement(soap12 + "Envelope", new XElement(soap12 + "Body",

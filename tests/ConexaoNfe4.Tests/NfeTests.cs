@@ -6,15 +6,12 @@ public class NfeTests
 {
     static readonly XNamespace Nfe = "http://www.portalfiscal.inf.br/nfe";
 
-    static XElement X(string name, params object[] content) =>
-        new(Nfe + name, content.Select(c => c is ValueTuple<string, string> t ? new XElement(Nfe + t.Item1, t.Item2) : c));
+    static XElement X(string name, params object[] content) => Site.Xml(Nfe, name, content);
 
     static XElement Result(string method, params (string, object)[] args) =>
         XElement.Parse(Soap.Text("Conexao", method, [("Token", Soap.Token), .. args]));
 
     static string V(XElement xml, string name) => xml.Descendants(Nfe + name).First().Value;
-
-    static string NovaChave() => "41" + Random.Shared.NextInt64(10_000_000_000, 99_999_999_999).ToString().PadLeft(42, '0');
 
     static XElement Evento(string chave) =>
         X("envEvento", new XAttribute("versao", "1.00"), ("idLote", "1"),
@@ -49,7 +46,7 @@ public class NfeTests
     [Fact]
     public void An_authorized_note_has_its_result_its_protocol_and_takes_an_event()
     {
-        var chave = NovaChave();
+        var chave = Site.NovaChave("41");
         var lote = X("enviNFe", new XAttribute("versao", "4.00"), ("idLote", "1"), ("indSinc", "0"),
             X("NFe", X("infNFe", new XAttribute("Id", "NFe" + chave), new XAttribute("versao", "4.00"),
                 X("ide", ("cUF", "41"), ("nNF", "1"), ("tpAmb", "2")))));
@@ -78,7 +75,7 @@ public class NfeTests
     [Fact]
     public void An_unknown_key_is_not_found_by_query_or_event()
     {
-        var chave = NovaChave();
+        var chave = Site.NovaChave("41");
 
         var consulta = Result("ConsultaNFParam", ("strURL", Site.Sefaz + "NFeConsultaProtocolo4"), ("XML", ConsSitNFe(chave)));
         var evento = Result("RecepcaoEventoParam", ("strURL", Site.Sefaz + "NFeRecepcaoEvento4"), ("XML", Evento(chave)));

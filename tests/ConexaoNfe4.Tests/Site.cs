@@ -1,5 +1,6 @@
 using System.Security.Cryptography;
 using System.Text;
+using System.Xml.Linq;
 
 namespace ConexaoNfe4.Tests;
 
@@ -20,6 +21,13 @@ public static class Site
         }
         throw new DirectoryNotFoundException("src/lormero/ConexaoNfe4");
     }
+
+    /// <summary>An element in ns whose (name, value) tuples become child elements in ns.</summary>
+    public static XElement Xml(XNamespace ns, string name, params object[] content) =>
+        new(ns + name, content.Select(c => c is ValueTuple<string, string> t ? new XElement(ns + t.Item1, t.Item2) : c));
+
+    /// <summary>A new 44-digit access key of the state (IBGE code) given.</summary>
+    public static string NovaChave(string cUF) => cUF + Random.Shared.NextInt64(10_000_000_000, 99_999_999_999).ToString().PadLeft(42, '0');
 
     /// <summary>The password as the ERP sends it: 3DES (ECB, PKCS7) under the MD5 of the shared key, in base64.</summary>
     public static string Encrypt(string senha)
