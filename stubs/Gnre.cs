@@ -1,7 +1,6 @@
 // Stand-in for the GNRE web services (SOAP 1.1): GnreConfigUF answers the configuration of the UF and
-// receita asked; GnreResultadoLote answers the processing state of the batch whose recibo is asked:
-// in processing at its first query, processed from then on.
-using System.Collections.Concurrent;
+// receita asked; GnreResultadoLote answers the processing state of the batch whose recibo is asked,
+// from the batches seeded under "Gnre" in appsettings.json (recibo, ambiente, situation).
 using System.Xml.Linq;
 
 namespace Stubs;
@@ -10,9 +9,13 @@ static class Gnre
 {
     static readonly XNamespace Ns = "http://www.gnre.pe.gov.br";
     static readonly string[] Ufs = "AC AL AM AP BA CE DF ES GO MA MG MS MT PA PB PE PI PR RJ RN RO RR RS SC SE SP TO".Split(' ');
-    static readonly ConcurrentDictionary<string, int> Consultas = new();
+    static IConfigurationSection[] lotes;
 
-    public static void Map(IEndpointRouteBuilder app) => app.MapPost("/gnreWS/services/{servico}", Handle);
+    public static void Map(WebApplication app)
+    {
+        lotes = app.Configuration.GetSection("Gnre").GetChildren().ToArray();
+        app.MapPost("/gnreWS/services/{servico}", Handle);
+    }
 
     static async Task<IResult> Handle(HttpRequest request, string servico)
     {
@@ -33,11 +36,11 @@ static class Gnre
         }
         else if (servico == "GnreResultadoLote")
         {
-            var vezes = Consultas.AddOrUpdate(V("numeroRecibo"), 1, (_, n) => n + 1);
+            var lote = lotes.FirstOrDefault(l => l["numeroRecibo"] == V("numeroRecibo") && l["ambiente"] == V("ambiente"));
             answer = new XElement(Ns + "TResultLote_GNRE", new XElement(Ns + "ambiente", V("ambiente")),
                 new XElement(Ns + "numeroRecibo", V("numeroRecibo")),
-                new XElement(Ns + "situacaoProcess", new XElement(Ns + "codigo", vezes == 1 ? "401" : "402"),
-                    new XElement(Ns + "descricao", vezes == 1 ? "Lote em processamento" : "Lote processado com sucesso")));
+                new XElement(Ns + "situacaoProcess", new XElement(Ns + "codigo", lote?["codigo"] ?? "603"),
+                    new XElement(Ns + "descricao", lote?["descricao"] ?? "Numero do recibo nao encontrado no ambiente")));
         }
         else
             return Results.NotFound();

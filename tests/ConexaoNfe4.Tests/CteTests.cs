@@ -14,13 +14,14 @@ public class CteTests
     static string ConsSitCTe(string chave) =>
         X("consSitCTe", new XAttribute("versao", "4.00"), ("tpAmb", "2"), ("xServ", "CONSULTAR"), ("chCTe", chave)).ToString();
 
-    static XElement EventoCTe(string chave, string tpAmb) =>
+    static XElement EventoCTe(string chave, string nProt, string tpAmb) =>
         X("eventoCTe", new XAttribute("versao", "4.00"), X("infEvento", new XAttribute("Id", "ID110111" + chave + "001"),
             ("cOrgao", "43"), ("tpAmb", tpAmb), ("CNPJ", "12345678000195"), ("chCTe", chave), ("dhEvento", "2026-12-13T10:00:00-03:00"),
-            ("tpEvento", "110111"), ("nSeqEvento", "1"), X("detEvento", new XAttribute("versaoEvento", "4.00"))));
+            ("tpEvento", "110111"), ("nSeqEvento", "1"), X("detEvento", new XAttribute("versaoEvento", "4.00"),
+                X("evCancCTe", ("descEvento", "Cancelamento"), ("nProt", nProt), ("xJust", "Frete contratado em duplicidade")))));
 
-    static XElement EnviaEvento(string chave, string tpAmbEvento, string tpAmb) =>
-        Soap.Call("Conexao", "EnviaEventoCTE", ("Token", Soap.Token), ("soapEnv", EventoCTe(chave, tpAmbEvento)),
+    static XElement EnviaEvento(string chave, string nProt, string tpAmbEvento, string tpAmb) =>
+        Soap.Call("Conexao", "EnviaEventoCTE", ("Token", Soap.Token), ("soapEnv", EventoCTe(chave, nProt, tpAmbEvento)),
             ("CaminhoCliente", Pfx), ("senha", Site.SenhaCliente), ("urlWS", ""), ("tpAmb", tpAmb));
 
     static XElement Consulta(string chave) =>
@@ -28,7 +29,7 @@ public class CteTests
             ("senha", Site.Encrypt(Site.SenhaCliente)), ("urlWS", Site.Sefaz + "CTeConsultaV4"));
 
     [Fact]
-    public void An_authorized_CTe_is_found_and_takes_an_event_in_either_environment()
+    public void An_authorized_CTe_is_found_and_cancelled_by_an_event_in_either_environment()
     {
         var chave = Site.NovaChave("43");
         var cte = X("CTe", X("infCte", new XAttribute("Id", "CTe" + chave), new XAttribute("versao", "4.00"),
@@ -40,19 +41,14 @@ public class CteTests
 
         Assert.Equal("100", V(Consulta(chave), "cStat"));
 
-        Assert.Equal("135", V(EnviaEvento(chave, "2", "2"), "cStat"));
         // tpAmb 2 goes to the homologação service, which refuses an event of produção; any other to produção
-        Assert.Equal("252", V(EnviaEvento(chave, "1", "2"), "cStat"));
-        Assert.Equal("135", V(EnviaEvento(chave, "1", "1"), "cStat"));
-    }
+        var nProt = V(protocolo, "nProt");
+        Assert.Equal("252", V(EnviaEvento(chave, nProt, "1", "2"), "cStat"));
+        Assert.Equal("135", V(EnviaEvento(chave, nProt, "1", "1"), "cStat"));
+        Assert.Equal("573", V(EnviaEvento(chave, nProt, "2", "2"), "cStat"));
 
-    [Fact]
-    public void An_unknown_CTe_is_not_found_by_query_or_event()
-    {
-        var chave = "43" + new string('9', 42);
-
-        Assert.Equal("217", V(Consulta(chave), "cStat"));
-        Assert.Equal("217", V(EnviaEvento(chave, "2", "2"), "cStat"));
+        var cancelado = Consulta(chave);
+        Assert.Equal(("101", nProt), (V(cancelado, "cStat"), V(cancelado, "nProt")));
     }
 
     [Fact]

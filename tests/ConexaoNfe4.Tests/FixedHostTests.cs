@@ -66,13 +66,10 @@ public class FixedHostTests
     [Fact]
     public void WsConsultaGuias_answers_the_batch_asked()
     {
-        var recibo = Random.Shared.NextInt64(1_000_000_000, 9_999_999_999).ToString();
+        var ret = XElement.Parse(Soap.Text("Conexao", "WsConsultaGuias", ("numeroRecibo", "2600000001"), ("Caminho", Site.Folder), ("AmbienteProducao", true)));
 
-        var primeira = XElement.Parse(Soap.Text("Conexao", "WsConsultaGuias", ("numeroRecibo", recibo), ("Caminho", Site.Folder), ("AmbienteProducao", true)));
-        var segunda = XElement.Parse(Soap.Text("Conexao", "WsConsultaGuias", ("numeroRecibo", recibo), ("Caminho", Site.Folder), ("AmbienteProducao", true)));
-
-        Assert.Equal((recibo, "1"), (primeira.Element(Gnre + "numeroRecibo").Value, primeira.Element(Gnre + "ambiente").Value));
-        Assert.Equal(("401", "402"), (primeira.Descendants(Gnre + "codigo").Single().Value, segunda.Descendants(Gnre + "codigo").Single().Value));
+        Assert.Equal(("2600000001", "1"), (ret.Element(Gnre + "numeroRecibo").Value, ret.Element(Gnre + "ambiente").Value));
+        Assert.Equal(("402", "Lote processado com sucesso"), (ret.Descendants(Gnre + "codigo").Single().Value, ret.Descendants(Gnre + "descricao").Single().Value));
     }
 
     static XElement[] Campos(params (string Nome, object Valor)[] campos) =>

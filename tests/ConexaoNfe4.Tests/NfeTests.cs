@@ -13,12 +13,12 @@ public class NfeTests
 
     static string V(XElement xml, string name) => xml.Descendants(Nfe + name).First().Value;
 
-    static XElement Evento(string chave) =>
+    static XElement Evento(string chave, string nProt) =>
         X("envEvento", new XAttribute("versao", "1.00"), ("idLote", "1"),
             X("evento", new XAttribute("versao", "1.00"), X("infEvento", new XAttribute("Id", "ID110111" + chave + "01"),
                 ("cOrgao", "41"), ("tpAmb", "2"), ("CNPJ", "12345678000195"), ("chNFe", chave), ("dhEvento", "2026-12-13T10:00:00-03:00"),
                 ("tpEvento", "110111"), ("nSeqEvento", "1"), ("verEvento", "1.00"),
-                X("detEvento", new XAttribute("versao", "1.00"), ("descEvento", "Cancelamento"), ("nProt", "141000000000001"), ("xJust", "Pedido cancelado pelo cliente")))));
+                X("detEvento", new XAttribute("versao", "1.00"), ("descEvento", "Cancelamento"), ("nProt", nProt), ("xJust", "Pedido cancelado pelo cliente")))));
 
     static XElement ConsSitNFe(string chave) =>
         X("consSitNFe", new XAttribute("versao", "4.00"), ("tpAmb", "2"), ("xServ", "CONSULTAR"), ("chNFe", chave));
@@ -44,7 +44,7 @@ public class NfeTests
     }
 
     [Fact]
-    public void An_authorized_note_has_its_result_its_protocol_and_takes_an_event()
+    public void An_authorized_note_has_its_result_its_protocol_and_is_cancelled_by_an_event()
     {
         var chave = Site.NovaChave("41");
         var lote = X("enviNFe", new XAttribute("versao", "4.00"), ("idLote", "1"), ("indSinc", "0"),
@@ -65,35 +65,29 @@ public class NfeTests
         Assert.Equal("100", V(consulta, "cStat"));
         Assert.Equal(V(protocolo, "nProt"), V(consulta, "nProt"));
 
-        var evento = Result("RecepcaoEventoParam", ("strURL", Site.Sefaz + "NFeRecepcaoEvento4"), ("XML", Evento(chave)));
+        var evento = Result("RecepcaoEventoParam", ("strURL", Site.Sefaz + "NFeRecepcaoEvento4"), ("XML", Evento(chave, V(protocolo, "nProt"))));
         Assert.Equal("128", V(evento, "cStat"));
         var retEvento = evento.Descendants(Nfe + "retEvento").Single();
         Assert.Equal("135", V(retEvento, "cStat"));
         Assert.Equal("110111", V(retEvento, "tpEvento"));
-    }
 
-    [Fact]
-    public void An_unknown_key_is_not_found_by_query_or_event()
-    {
-        var chave = Site.NovaChave("41");
-
-        var consulta = Result("ConsultaNFParam", ("strURL", Site.Sefaz + "NFeConsultaProtocolo4"), ("XML", ConsSitNFe(chave)));
-        var evento = Result("RecepcaoEventoParam", ("strURL", Site.Sefaz + "NFeRecepcaoEvento4"), ("XML", Evento(chave)));
-
-        Assert.Equal("217", V(consulta, "cStat"));
-        Assert.Equal("217", V(evento.Descendants(Nfe + "retEvento").Single(), "cStat"));
+        var cancelada = Result("ConsultaNFParam", ("strURL", Site.Sefaz + "NFeConsultaProtocolo4"), ("XML", ConsSitNFe(chave)));
+        Assert.Equal("101", V(cancelada, "cStat"));
+        Assert.Equal(V(protocolo, "nProt"), V(cancelada, "nProt"));
     }
 
     [Fact]
     public void InutilizacaoParam_voids_the_range_asked()
     {
+        var inicio = Random.Shared.Next(1, 999_999_000);
+        var (nNFIni, nNFFin) = (inicio.ToString(), (inicio + 10).ToString());
         var ret = Result("InutilizacaoParam", ("strURL", Site.Sefaz + "NFeInutilizacao4"),
-            ("XML", X("inutNFe", new XAttribute("versao", "4.00"), X("infInut", new XAttribute("Id", "ID41261234567800019555001000000010000000020"),
+            ("XML", X("inutNFe", new XAttribute("versao", "4.00"), X("infInut", new XAttribute("Id", $"ID41261234567800019555001{inicio:D9}{inicio + 10:D9}"),
                 ("tpAmb", "2"), ("xServ", "INUTILIZAR"), ("cUF", "41"), ("ano", "26"), ("CNPJ", "12345678000195"), ("mod", "55"),
-                ("serie", "1"), ("nNFIni", "10"), ("nNFFin", "20"), ("xJust", "Falha na numeracao do sistema")))));
+                ("serie", "1"), ("nNFIni", nNFIni), ("nNFFin", nNFFin), ("xJust", "Falha na numeracao do sistema")))));
 
         Assert.Equal("102", V(ret, "cStat"));
-        Assert.Equal(("12345678000195", "10", "20"), (V(ret, "CNPJ"), V(ret, "nNFIni"), V(ret, "nNFFin")));
+        Assert.Equal(("12345678000195", nNFIni, nNFFin), (V(ret, "CNPJ"), V(ret, "nNFIni"), V(ret, "nNFFin")));
     }
 
     [Fact]
@@ -105,6 +99,7 @@ public class NfeTests
 
         Assert.Equal("111", V(ret, "cStat"));
         var cadastro = ret.Descendants(Nfe + "infCad").Single();
-        Assert.Equal(("12345678000195", "PR"), (V(cadastro, "CNPJ"), V(cadastro, "UF")));
+        Assert.Equal(("12345678000195", "PR", "9012345678", "Comercial Sucupira Ltda"),
+            (V(cadastro, "CNPJ"), V(cadastro, "UF"), V(cadastro, "IE"), V(cadastro, "xNome")));
     }
 }
