@@ -45,6 +45,9 @@ static class Crm
         login = seed["login"].AsObject();
         foreach (var (type, list) in seed["records"].AsObject())
             Records[type] = list.AsArray().Select(r => r.AsObject()).ToList();
+        // new ids count on from past the seed's (prefix, 12 digits, suffix), so that none is given twice
+        sequence = Records.Values.SelectMany(l => l).Select(r => r["Id"]?.ToString())
+            .Select(id => id?.Length == 18 && long.TryParse(id[3..15], out var n) ? n : 0).DefaultIfEmpty(0).Max();
         app.MapPost("/services/Soap/c/{**path}", Handle);
         app.MapGet("/crm/records/{type}", (string type) => { lock (Gate) return Results.Json(Records.GetValueOrDefault(type)); });
     }
@@ -98,7 +101,7 @@ static class Crm
 
     static IResult Reply(XNamespace env, string operation, params object[] content) =>
         Soap.Reply(env, new XElement(Ent + (operation + "Response"), new XAttribute(XNamespace.Xmlns + "sf", Sob),
-            new XAttribute(XNamespace.Xmlns + "xsi", Xsi), content));
+            new XAttribute(XNamespace.Xmlns + "xsi", Xsi), new XAttribute(XNamespace.Xmlns + "xsd", "http://www.w3.org/2001/XMLSchema"), content));
 
     static XElement Query(string soql)
     {
@@ -253,7 +256,8 @@ static class Crm
     {
         null => Nil(name),
         JsonObject compound => new XElement(name, compound.Select(p => new XElement(Ent + p.Key, p.Value?.ToString()))),
-        _ => new XElement(name, value.ToString()),
+        // the history's values are xsd:anyType, so they carry their type as the API sends them
+        _ => new XElement(name, name.LocalName is "OldValue" or "NewValue" ? new XAttribute(Xsi + "type", "xsd:string") : null, value.ToString()),
     };
 
     static XElement Nil(XName name) => new(name, new XAttribute(Xsi + "nil", "true"));

@@ -129,9 +129,12 @@ public class CrmTests
     }
 
     [Fact]
-    public void TestarAlteracao_runs_its_query_and_answers_aa()
+    public void TestarAlteracao_returns_the_history_rows_it_read()
     {
-        Assert.Equal("aa", Call("TestarAlteracao"));
+        var pedido = Xml("TestarAlteracao").Element("Pedidos");
+
+        Assert.Equal(("0063m00000hU703AAC", "4990", "5001"),
+            (pedido.Element("IdOportunidade").Value, pedido.Element("ValorAntigo").Value, pedido.Element("ValorAtual").Value));
     }
 
     [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Web.Services;
 using System.Xml;
 using lormero.ConexaoNfe4.SalesForceWeb;
@@ -1706,8 +1707,8 @@ namespace lormero.ConexaoNfe4
 
 
         /// <summary>
-        /// Runs a fixed history query on one hard-coded opportunity. It always returns "aa", and
-        /// every exception is swallowed.
+        /// Runs a fixed history query on one hard-coded opportunity and returns the rows it read
+        /// as the Pedidos table's XML, or &lt;erro&gt; with the exception's message.
         /// </summary>
         [WebMethod]
         public string TestarAlteracao(string username, string password, string token)
@@ -1735,7 +1736,7 @@ namespace lormero.ConexaoNfe4
                 QueryResult queryResult = null;
 
                 Contact Contato = new Contact();
-                DataTable Pedidos = new DataTable();
+                DataTable Pedidos = new DataTable("Pedidos");
                 Pedidos.Columns.Add("IdOportunidade");
                 Pedidos.Columns.Add("DataAlteracao");
                 Pedidos.Columns.Add("ValorAntigo");
@@ -1767,13 +1768,14 @@ namespace lormero.ConexaoNfe4
                         }
                     }
                 }
+                StringWriter xmlPedidos = new StringWriter();
+                Pedidos.WriteXml(xmlPedidos);
+                return xmlPedidos.ToString();
             }
-            catch (Exception)
+            catch (Exception ex)
             {
-
+                return "<erro>" + ex.Message + "</erro>";
             }
-
-            return "aa";
         }
 
 
