@@ -1,7 +1,9 @@
 // Stand-in for the e-commerce and marketplace REST APIs (vTex, NuvemShop, WooCommerce, Jet,
 // AnyMarket), under /{platform}/...: one JSON document store by path. POST to a collection keeps the
-// body (with an id when it has none), GET answers a document or a collection (filtered by the query),
-// PUT and PATCH merge into a document (PUT makes it where it is missing), DELETE removes. Each call must carry its platform's credentials, as set
+// body (with an id when it has none), GET answers a document or a collection (filtered by the query, and
+// paged and cut to the fields asked by per_page, page and fields), PUT and PATCH merge into a document,
+// nested objects included (PUT makes it where it is missing, but makes nothing more inside a
+// collection's document), DELETE removes. Each call must carry its platform's credentials, as set
 // in appsettings.json (Plataformas section). GET /cdn/... serves the same documents without
 // credentials, as a platform's public file host does.
 using System.Text.Json;
@@ -92,7 +94,7 @@ static class Lojas
         {
             return request.Method switch
             {
-                "GET" => Get(segments, filters),
+                "GET" => Get(segments, filters, request.Query),
                 "POST" => Post(segments, json as JsonObject ?? new JsonObject(), platform),
                 "PUT" => Put(segments, json as JsonObject),
                 "PATCH" => Find(segments) is JsonObject document && json is JsonObject changes ? Ok(Merge(document, changes)) : NotFound(segments),
@@ -101,14 +103,19 @@ static class Lojas
         }
     }
 
-    static IResult Get(string[] segments, Dictionary<string, string> filters)
+    static IResult Get(string[] segments, Dictionary<string, string> filters, IQueryCollection query)
     {
         var node = Find(segments);
-        if (node is JsonArray list && filters.Count > 0)
-            return Ok(new JsonArray(list.OfType<JsonObject>().Where(d => filters.All(f =>
-                string.Equals(d.FirstOrDefault(p => p.Key.Equals(f.Key, StringComparison.OrdinalIgnoreCase)).Value?.ToString(), f.Value,
-                    StringComparison.OrdinalIgnoreCase))).Select(d => d.DeepClone()).ToArray()));
-        return node == null ? NotFound(segments) : Ok(node);
+        if (node is not JsonArray list)
+            return node == null ? NotFound(segments) : Ok(node);
+        var documents = list.OfType<JsonObject>().Where(d => filters.All(f =>
+            string.Equals(d.FirstOrDefault(p => p.Key.Equals(f.Key, StringComparison.OrdinalIgnoreCase)).Value?.ToString(), f.Value,
+                StringComparison.OrdinalIgnoreCase)));
+        if (int.TryParse(query["per_page"], out var perPage))
+            documents = documents.Skip(((int.TryParse(query["page"], out var page) ? page : 1) - 1) * perPage).Take(perPage);
+        var fields = query["fields"].ToString().Split(',', StringSplitOptions.RemoveEmptyEntries);
+        return Ok(new JsonArray(documents.Select(d => fields.Length == 0 ? d.DeepClone()
+            : new JsonObject(d.Where(p => fields.Contains(p.Key)).Select(p => KeyValuePair.Create(p.Key, p.Value?.DeepClone())))).ToArray()));
     }
 
     static IResult Post(string[] segments, JsonObject body, string platform)
@@ -147,7 +154,10 @@ static class Lojas
     static JsonObject Merge(JsonObject document, JsonObject changes)
     {
         foreach (var (key, value) in changes)
-            document[key] = value?.DeepClone();
+            if (document[key] is JsonObject inner && value is JsonObject innerChanges)
+                Merge(inner, innerChanges);
+            else
+                document[key] = value?.DeepClone();
         return document;
     }
 
@@ -169,16 +179,19 @@ static class Lojas
     }
 
     /// <summary>The node at the path, made (with the documents above it) where it is missing; null
-    /// where the path goes through a missing element of a collection.</summary>
+    /// where the path goes through a missing element of a collection, or through a missing document
+    /// below one of a collection's elements.</summary>
     static JsonNode Ensure(string[] segments, Func<JsonNode> make)
     {
         JsonNode node = Store;
+        var inCollection = false;
         for (var i = 0; i < segments.Length; i++)
         {
+            inCollection |= node is JsonArray;
             var child = Child(node, segments[i]);
             if (child == null)
             {
-                if (node is not JsonObject document) return null;
+                if (node is not JsonObject document || inCollection && i < segments.Length - 1) return null;
                 child = document[segments[i]] = i == segments.Length - 1 ? make() : new JsonObject();
             }
             node = child;

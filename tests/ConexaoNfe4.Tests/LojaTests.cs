@@ -159,11 +159,12 @@ public class LojaTests
     [Fact]
     public void NuvemShop_categories_orders_and_invoices()
     {
-        Plataforma("POST", "nuvemshop/v1/4242/categories", """{"name":{"pt":"Skincare"}}""", ("Authentication", "bearer tok-nuvemshop"));
+        var categoria = Plataforma("POST", "nuvemshop/v1/4242/categories", """{"name":{"pt":"Skincare"}}""", ("Authentication", "bearer tok-nuvemshop"));
         var pedido = Plataforma("POST", "nuvemshop/v1/4242/orders", """{"number":1001,"shipping_status":"unpacked"}""", ("Authentication", "bearer tok-nuvemshop"));
         var id = pedido.GetProperty("id").GetInt32().ToString();
 
-        Assert.Contains(Json(NuvemCall("SearchCategory", Nuvem + "categories", ("codigoCategoria", 0))).EnumerateArray(), c => c.GetProperty("name").GetProperty("pt").GetString() == "Skincare");
+        var lida = Json(NuvemCall("SearchCategory", Nuvem + "categories", ("codigoCategoria", categoria.GetProperty("id").GetInt32())));
+        Assert.Equal((categoria.GetProperty("id").GetInt32(), "Skincare"), (lida.GetProperty("id").GetInt32(), lida.GetProperty("name").GetProperty("pt").GetString()));
         Assert.Equal("Pedido embalado com sucesso.", NuvemCall("UpdatePack", Nuvem, ("codigoPedidoVenda", id)));
         Assert.Equal("packed", Json(NuvemCall("SearchOrders", Nuvem + "orders", ("codigoPedido", id))).GetProperty("shipping_status").GetString());
         NuvemCall("CreateInvoice", Nuvem + "metafields", ("jsonFatura", $$"""{"owner_id":"{{id}}","owner_resource":"Order","namespace":"nfe","key":"list","value":"NF 4521"}"""));
@@ -193,12 +194,13 @@ public class LojaTests
     {
         var produto = Json(Woo("ExportarProduto", ("jsonProdutos", "{'product':{'title':'Creme','sku':'SKU-001','regular_price':'100.50'}}")));
         var id = produto.GetProperty("id").GetInt32().ToString();
-        Woo("ExportarSaldoEstoque", ("id_produto", id), ("jsonProdutos", "{'product':{'title':'Creme','sku':'SKU-001','stock_quantity':9}}"));
+        Woo("ExportarSaldoEstoque", ("id_produto", id), ("jsonProdutos", "{'product':{'managing_stock':true,'stock_quantity':11}}"));
         var chaves = "?consumer_key=ck_lormero&consumer_secret=cs_lormero";
         Plataforma("POST", "woocommerce/wc-api/v2/orders" + chaves, """{"status":"completed","total":"100.50"}""");
         Plataforma("POST", "woocommerce/wc-api/v2/orders" + chaves, """{"status":"pending","total":"20.00"}""");
 
-        Assert.Equal(9, Plataforma("GET", $"woocommerce/wc-api/v2/products/{id}" + chaves, "").GetProperty("product").GetProperty("stock_quantity").GetInt32());
+        var lido = Plataforma("GET", $"woocommerce/wc-api/v2/products/{id}" + chaves, "").GetProperty("product");
+        Assert.Equal((11, "Creme"), (lido.GetProperty("stock_quantity").GetInt32(), lido.GetProperty("title").GetString()));
         var pedidos = Json(Woo("ImportarPedido"));
         Assert.NotEmpty(pedidos.EnumerateArray());
         Assert.All(pedidos.EnumerateArray(), p => Assert.Equal("completed", p.GetProperty("status").GetString()));

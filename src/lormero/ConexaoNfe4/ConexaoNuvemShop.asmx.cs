@@ -26,6 +26,8 @@ namespace lormero.ConexaoNfe4
             try
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                if (codigoCategoria > 0)
+                    urlAuth += "/" + Convert.ToString(codigoCategoria);
                 HttpWebRequest httpWebRequest = CreateWebRequest(urlAuth, appToken, yourAppName, "GET", String.Empty);
                 var response = GetApiResponse(httpWebRequest);
 
