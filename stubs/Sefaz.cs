@@ -136,7 +136,7 @@ static class Sefaz
         {
             cStat = Voided.Any(v => (v.Cnpj, v.Mod, v.Serie) == (range.Cnpj, range.Mod, range.Serie) && v.Ini <= range.Fin && range.Ini <= v.Fin) ? "256"
                 : NfeProtocols.Keys.Any(k => k.Length == 44 && k[6..20] == range.Cnpj && int.Parse(k[20..22]) == range.Mod && int.Parse(k[22..25]) == range.Serie
-                    && int.Parse(k[25..34]) >= range.Ini && int.Parse(k[25..34]) <= range.Fin) ? "241" : "102";
+                    && int.Parse(k[25..34]) is var nNF && nNF >= range.Ini && nNF <= range.Fin) ? "241" : "102";
             if (cStat == "102")
                 Voided.Add(range);
         }
@@ -161,12 +161,12 @@ static class Sefaz
     {
         var key = V(infEvento, keyName);
         var tpAmb = V(infEvento, "tpAmb");
+        var cancel = V(infEvento, "tpEvento") == "110111";
         var (cStat, xMotivo) = ambiente != null && ambiente != tpAmb ? ("252", AmbienteDiverge)
             : !protocols.TryGetValue(key, out var protocolo) ? ("217", NaoConsta)
-            : V(infEvento, "tpEvento") != "110111" ? ("135", "Evento registrado e vinculado ao documento")
-            : V(infEvento, "nProt") != V(protocolo, "nProt") ? ("222", "Rejeicao: Protocolo de Autorizacao de Uso difere do cadastrado")
-            : Cancelled.TryAdd(key, V(infEvento, "nProt")) ? ("135", "Evento registrado e vinculado ao documento")
-            : ("573", "Rejeicao: Duplicidade de evento");
+            : cancel && V(infEvento, "nProt") != V(protocolo, "nProt") ? ("222", "Rejeicao: Protocolo de Autorizacao de Uso difere do cadastrado")
+            : cancel && !Cancelled.TryAdd(key, V(infEvento, "nProt")) ? ("573", "Rejeicao: Duplicidade de evento")
+            : ("135", "Evento registrado e vinculado ao documento");
         return X(ns, root, new XAttribute("versao", versao), X(ns, "infEvento", ("tpAmb", tpAmb), ("verAplic", VerAplic),
             ("cOrgao", V(infEvento, "cOrgao")), ("cStat", cStat), ("xMotivo", xMotivo), (keyName, key), ("tpEvento", V(infEvento, "tpEvento")),
             ("nSeqEvento", V(infEvento, "nSeqEvento")), ("dhRegEvento", Now()), ("nProt", cStat == "135" ? Next(15) : null)));
