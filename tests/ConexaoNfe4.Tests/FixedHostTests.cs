@@ -38,7 +38,7 @@ public class FixedHostTests
                     X("infEvento", ("cOrgao", "91"), ("tpAmb", "2"), ("CNPJ", "12345678000195"), ("chNFe", chave),
                         ("dhEvento", "2026-12-13T10:00:00-03:00"), ("tpEvento", "210200"), ("nSeqEvento", "1"), ("verEvento", "1.00")))))));
 
-        var ret = Soap.Call("Conexao", "RecepcaoEventoDestinatario", ("soapEnv", envelope));
+        var ret = Soap.Call("Conexao", "RecepcaoEventoDestinatario", ("Token", Soap.Token), ("soapEnv", envelope));
 
         var retEvento = ret.Descendants(Nfe + "retEvento").Single();
         Assert.Equal(("135", "210200"), (retEvento.Descendants(Nfe + "cStat").Single().Value, retEvento.Descendants(Nfe + "tpEvento").Single().Value));

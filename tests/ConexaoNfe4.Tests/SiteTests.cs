@@ -16,7 +16,7 @@ public class SiteTests
         }
         var destino = Path.Combine(pasta, "saida");
 
-        var texto = Soap.Text("Conexao", "Descompactar", ("Origem", zip), ("Destino", destino));
+        var texto = Soap.Text("Conexao", "Descompactar", ("Token", Soap.Token), ("Origem", zip), ("Destino", destino));
 
         Assert.Equal("^XA etiqueta 42 ^XZ", texto);
         Assert.False(File.Exists(Path.Combine(destino, "controle.pdf")));
@@ -35,8 +35,8 @@ public class SiteTests
     {
         var pasta = Directory.CreateTempSubdirectory().FullName;
 
-        Assert.Contains("CN=CLIENTE", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("caminho", Site.Certificados)));
-        Assert.Contains("CERTIFICADO.PFX", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("caminho", pasta)));
+        Assert.Contains("CN=CLIENTE", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("Token", Soap.Token), ("caminho", Site.Certificados)));
+        Assert.Contains("CERTIFICADO.PFX", Soap.Text("Conexao", "RetornaCertificadoNomeString", ("Token", Soap.Token), ("caminho", pasta)));
     }
 
     [Fact]
@@ -45,5 +45,14 @@ public class SiteTests
         var fault = Assert.Throws<SoapFault>(() => Soap.Call("Conexao", "AutorizacaoParam",
             ("Token", "errado"), ("strURL", "http://127.0.0.1:1/"), ("XML", "")));
         Assert.Contains("Token Invalido.", fault.Message);
+        var pasta = Directory.CreateTempSubdirectory().FullName;
+        File.WriteAllText(Path.Combine(pasta, "controle.pdf"), "%PDF");
+        Assert.Contains("Token Invalido.", Assert.Throws<SoapFault>(() => Soap.Call("Conexao", "Descompactar",
+            ("Token", "errado"), ("Origem", Path.Combine(pasta, "etiqueta.zip")), ("Destino", pasta))).Message);
+        Assert.True(File.Exists(Path.Combine(pasta, "controle.pdf")));
+        Assert.Contains("Token Invalido.", Assert.Throws<SoapFault>(() => Soap.Call("Conexao", "RetornaCertificadoNomeString",
+            ("Token", "errado"), ("caminho", Site.Certificados))).Message);
+        Assert.Contains("Token Invalido.", Assert.Throws<SoapFault>(() => Soap.Call("Conexao", "RecepcaoEventoDestinatario",
+            ("Token", "errado"), ("soapEnv", ""))).Message);
     }
 }

@@ -73,12 +73,18 @@ namespace lormero.ConexaoNfe4
             n.ClientCredentials.ClientCertificate.Certificate = RetornaCertificado();
           
             XmlNode nfeStatus = n.nfeStatusServicoNF(eNFe);
+            n.Close();
             return nfeStatus.OuterXml;
         }
         
         [WebMethod]
-        public XmlDocument RecepcaoEventoDestinatario(XmlDocument soapEnv)
+        public XmlDocument RecepcaoEventoDestinatario(string Token, XmlDocument soapEnv)
         {
+            if (Token != "<API_TOKEN>")
+            {
+                throw new Exception("Token Invalido.");
+            }
+
             XmlDocument doc = new XmlDocument();
             string soapResult = string.Empty;
             X509Certificate2 certificate = RetornaCertificado();
@@ -122,6 +128,8 @@ namespace lormero.ConexaoNfe4
                         soapResult = sr.ReadToEnd();
 
                     }
+                else
+                    throw;
             }
 
             doc.LoadXml(soapResult);  //só retorna o xml se não der troubles
@@ -354,8 +362,13 @@ namespace lormero.ConexaoNfe4
         }
         //fim Métodos lormero CTe
         [WebMethod]
-        public string Descompactar(string Origem, string Destino)
+        public string Descompactar(string Token, string Origem, string Destino)
         {
+            if (Token != "<API_TOKEN>")
+            {
+                throw new Exception("Token Invalido.");
+            }
+
             if (System.IO.File.Exists(Destino + @"\controle.pdf"))
                 System.IO.File.Delete(Destino + @"\controle.pdf");
 
@@ -390,6 +403,7 @@ namespace lormero.ConexaoNfe4
             n.ClientCredentials.ClientCertificate.Certificate = RetornaCertificado();
 
             XmlNode ws = n.nfeStatusServicoNF(XML);
+            n.Close();
 
             return ws.OuterXml;
 
@@ -410,6 +424,7 @@ namespace lormero.ConexaoNfe4
             n.ClientCredentials.ClientCertificate.Certificate = RetornaCertificado();
 
             XmlNode ws = n.nfeInutilizacaoNF(XML);
+            n.Close();
 
             return ws.OuterXml;
         }
@@ -479,8 +494,13 @@ namespace lormero.ConexaoNfe4
         }
 
         [WebMethod]
-        public string RetornaCertificadoNomeString(string caminho)
+        public string RetornaCertificadoNomeString(string Token, string caminho)
         {
+            if (Token != "<API_TOKEN>")
+            {
+                throw new Exception("Token Invalido.");
+            }
+
             AppSettingsReader oLerConfiguracao = new AppSettingsReader();
 
             try
@@ -509,6 +529,7 @@ namespace lormero.ConexaoNfe4
             n.ClientCredentials.ClientCertificate.Certificate = RetornaCertificado();
 
             XmlNode ws = n.nfeConsultaNF(XML);
+            n.Close();
 
             return ws.OuterXml;
 
@@ -533,6 +554,7 @@ namespace lormero.ConexaoNfe4
             conscad.ClientCredentials.ClientCertificate.Certificate = CertConsultaCadastro;
 
             XmlNode ws = conscad.consultaCadastro(XML);
+            conscad.Close();
 
             return ws.OuterXml;
 
@@ -563,6 +585,7 @@ namespace lormero.ConexaoNfe4
             }
 
             wsx = ws.nfeRecepcaoEvento(XML);
+            ws.Close();
             return wsx.OuterXml;
         }
 
@@ -581,6 +604,7 @@ namespace lormero.ConexaoNfe4
             n.ClientCredentials.ClientCertificate.Certificate = RetornaCertificado();
 
             XmlNode ws = n.nfeAutorizacaoLote(XML);
+            n.Close();
             return ws.OuterXml;
         }
 
@@ -647,6 +671,7 @@ namespace lormero.ConexaoNfe4
             ret.ClientCredentials.ClientCertificate.Certificate = RetornaCertificado();
 
             XmlNode ws = ret.nfeRetAutorizacaoLote(XML);
+            ret.Close();
             return ws.OuterXml;
         }
 
