@@ -20,7 +20,7 @@ stop() {
 }
 stop
 [ "${1:-}" = stop ] && exit 0
-mkdir -p "$RUN/nginx" "$SITE/Certificados"
+mkdir -p "$RUN/nginx" "$SITE/Certificados" "$SITE/Arquivos"
 
 dotnet build "$SITE" -nologo -v q
 dotnet build "$ROOT/stubs" -nologo -v q -o "$RUN/stubs"

@@ -1,7 +1,8 @@
 // Stand-in for the e-commerce and marketplace REST APIs (vTex, NuvemShop, WooCommerce, Jet,
 // AnyMarket), under /{platform}/...: one JSON document store by path. POST to a collection keeps the
-// body (with an id when it has none), GET answers a document or a collection (filtered by the query, and
-// paged and cut to the fields asked by per_page, page and fields), PUT and PATCH merge into a document,
+// body (with an id when it has none) and answers 201 Created (vTex's catalog: 200 OK), GET answers a
+// document or a collection (filtered by the query, and paged and cut to the fields asked by per_page,
+// page and fields), PUT and PATCH merge into a document,
 // nested objects included (PUT makes it where it is missing, but makes nothing more inside a
 // collection's document), DELETE removes. Each call must carry its platform's credentials, as set
 // in appsettings.json (Plataformas section). GET /cdn/... serves the same documents without
@@ -127,7 +128,7 @@ static class Lojas
         if (IdOf(body) == null)
             body[platform == "vtex" ? "Id" : "id"] = Interlocked.Increment(ref sequence);
         collection.Add(body);
-        return Ok(body);
+        return platform == "vtex" ? Ok(body) : Results.Text(body.ToJsonString(), "application/json", statusCode: 201);
     }
 
     static IResult Put(string[] segments, JsonObject body)

@@ -175,15 +175,23 @@ public class LojaTests
     }
 
     [Fact]
-    public void NuvemShop_DownloadArquivos_writes_the_file_asked()
+    public void NuvemShop_DownloadArquivos_writes_the_file_asked_inside_its_folder()
     {
         var produto = Plataforma("POST", "nuvemshop/v1/4242/products", """{"name":{"pt":"Catálogo"}}""", ("Authentication", "bearer tok-nuvemshop"));
-        var arquivo = Path.Combine(Directory.CreateTempSubdirectory().FullName, "catalogo.json");
+        var url = Stubs + "cdn/nuvemshop/v1/4242/products/" + produto.GetProperty("id");
+        var arquivo = Path.Combine(Site.Folder, "Arquivos", Guid.NewGuid() + ".json");
+        var fora = Path.Combine(Directory.CreateTempSubdirectory().FullName, "catalogo.json");
 
-        var resultado = Soap.Text("ConexaoNuvemShop", "DownloadArquivos", ("urlImagem", Stubs + "cdn/nuvemshop/v1/4242/products/" + produto.GetProperty("id")), ("caminhoFisico", arquivo));
+        var resultado = Soap.Text("ConexaoNuvemShop", "DownloadArquivos", ("urlImagem", url), ("caminhoFisico", arquivo));
+        var foraDaPasta = Soap.Text("ConexaoNuvemShop", "DownloadArquivos", ("urlImagem", url), ("caminhoFisico", fora));
+        var foraDoHost = Soap.Text("ConexaoNuvemShop", "DownloadArquivos", ("urlImagem", Stubs + "nuvemshop/v1/4242/products"), ("caminhoFisico", arquivo + ".2"));
 
         Assert.Equal("Arquivo/Imagem baixado com sucesso.", resultado);
         Assert.Equal("Catálogo", Json(File.ReadAllText(arquivo)).GetProperty("name").GetProperty("pt").GetString());
+        Assert.StartsWith("Ocorreu um erro", foraDaPasta);
+        Assert.False(File.Exists(fora));
+        Assert.StartsWith("Ocorreu um erro", foraDoHost);
+        Assert.False(File.Exists(arquivo + ".2"));
     }
 
     static string Woo(string method, params (string, object)[] args) =>
@@ -236,8 +244,11 @@ public class LojaTests
         var lida = Json(Soap.Text("ConexaoAnyMarket", "SearchCategory", ("urlAuth", url), ("token", "tok-anymarket"), ("plataforma", "lormero"), ("codigoCategoria", id)));
         var semCredencial = Soap.Text("ConexaoAnyMarket", "SearchCategory", ("urlAuth", url), ("token", "outro"), ("plataforma", "lormero"), ("codigoCategoria", id));
 
+        var foraDaApi = Soap.Text("ConexaoAnyMarket", "CallApiAnyMarket", ("url", Stubs + "cdn/anymarket/v2/categories/" + id), ("token", "tok-anymarket"), ("plataforma", "lormero"), ("metodo", "GET"), ("jsonBody", ""));
+
         Assert.Equal("Cosméticos", lida.GetProperty("name").GetString());
         Assert.StartsWith("Erro da API: ", semCredencial);
         Assert.Contains("gumgaToken", semCredencial);
+        Assert.StartsWith("Erro interno: ", foraDaApi);
     }
 }

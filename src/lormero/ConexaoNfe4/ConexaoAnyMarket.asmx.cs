@@ -18,6 +18,10 @@ namespace lormero.ConexaoNfe4
         {
             try
             {
+                string urlApi = new System.Configuration.AppSettingsReader().GetValue("urlAnyMarket", typeof(string)).ToString();
+                if (!new Uri(url).AbsoluteUri.StartsWith(urlApi, StringComparison.OrdinalIgnoreCase))
+                    throw new InvalidOperationException("Endereço fora da API Any Market: " + url);
+
                 var requisicaoAPI = WebRequest.Create(url) as HttpWebRequest;
 
                 if (requisicaoAPI is null) throw new InvalidOperationException("Não foi possível criar a requisição HTTP.");
@@ -48,7 +52,7 @@ namespace lormero.ConexaoNfe4
                 // Se a resposta da API não foi bem sucedida, lida com o erro
                 using (var streamReader = new StreamReader(ex.Response?.GetResponseStream() ?? Stream.Null))
                 {
-                    string erroMensagem = streamReader.ReadToEnd();
+                    string erroMensagem = ex.Response == null ? ex.Message : streamReader.ReadToEnd();
                     return "Erro da API: " + erroMensagem;
                 }
             }

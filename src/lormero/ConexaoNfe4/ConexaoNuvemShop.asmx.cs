@@ -250,7 +250,7 @@ namespace lormero.ConexaoNfe4
                 HttpWebRequest httpWebRequest = CreateWebRequest(urlAuth, appToken, yourAppName, "POST", jsonImage);
                 var statusCode = GetApiStatusCode(httpWebRequest);
 
-                if (statusCode == System.Net.HttpStatusCode.OK)
+                if (statusCode == System.Net.HttpStatusCode.OK || statusCode == System.Net.HttpStatusCode.Created)
                     return "Imagem vinculada ao produto com sucesso na Nuvem Shop.";
                 else
                     return $"Erro ao vincular imagem ao produtona na Nuvem Shop. Status: {statusCode}";
@@ -395,9 +395,16 @@ namespace lormero.ConexaoNfe4
             try
             {
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                System.Configuration.AppSettingsReader configuracao = new System.Configuration.AppSettingsReader();
+                string pasta = Path.GetFullPath(Path.Combine(HttpRuntime.AppDomainAppPath, configuracao.GetValue("pastaArquivos", typeof(string)).ToString()));
+                string destino = Path.GetFullPath(Path.Combine(pasta, caminhoFisico));
+                if (!destino.StartsWith(pasta.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                    throw new InvalidOperationException("O arquivo deve ficar na pasta " + pasta + ": " + caminhoFisico);
+                if (!new Uri(urlImagem).AbsoluteUri.StartsWith(configuracao.GetValue("urlArquivosNuvemShop", typeof(string)).ToString(), StringComparison.OrdinalIgnoreCase))
+                    throw new InvalidOperationException("Endereço fora dos arquivos da Nuvem Shop: " + urlImagem);
                 using (WebClient webClient = new WebClient())
                 {
-                    webClient.DownloadFile(urlImagem, caminhoFisico);
+                    webClient.DownloadFile(urlImagem, destino);
                 }
 
                 return "Arquivo/Imagem baixado com sucesso.";

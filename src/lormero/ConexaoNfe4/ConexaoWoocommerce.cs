@@ -24,6 +24,7 @@ namespace lormero.ConexaoNfe4
 
 
 
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     var req = (HttpWebRequest)WebRequest.Create(url + "/wc-api/v2/products?consumer_key=" + consumerkey + "&consumer_secret=" + consumersecret);
                     req.Method = "POST";
                     req.ContentType = "application/json";
@@ -37,7 +38,6 @@ namespace lormero.ConexaoNfe4
                     }
 
 
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     System.Net.HttpWebResponse wr = (System.Net.HttpWebResponse)req.GetResponse();
 
                     String resposta = "";
@@ -121,6 +121,7 @@ namespace lormero.ConexaoNfe4
 
 
 
+                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     var req = (HttpWebRequest)WebRequest.Create(url + "/wc-api/v2/products/" + id_produto + "?consumer_key=" + consumerkey + "&consumer_secret=" + consumersecret);
                     req.Method = "PUT";
                     req.ContentType = "application/json";
@@ -134,7 +135,6 @@ namespace lormero.ConexaoNfe4
                     }
 
 
-                    System.Net.ServicePointManager.SecurityProtocol = System.Net.SecurityProtocolType.Tls12;
                     System.Net.HttpWebResponse wr = (System.Net.HttpWebResponse)req.GetResponse();
 
                     String resposta = "";

@@ -285,7 +285,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
@@ -340,7 +340,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
@@ -533,7 +533,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
@@ -588,7 +588,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
@@ -646,7 +646,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
@@ -704,13 +704,13 @@ namespace lormero.ConexaoNfe4
                     if (!String.IsNullOrEmpty(responseText))
                         return responseText;
                     else
-                        return "Erro ': 'não houve retorno: ao solicitar os armazens na plataforma.'} }";
+                        return "{ 'Erro': { 'erro': 'não houve retorno: ao solicitar os armazens na plataforma.'} }";
                 }
             }
             catch (Exception ex)
             {
                 string erro = ex.Message;
-                return "Erro ': 'ao buscar lista de armazens " + erro + "'} }";
+                return "{ 'Erro': { 'erro ': 'ao buscar lista de armazens " + erro + "'} }";
             }
         }
         #endregion
@@ -1128,7 +1128,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
@@ -1163,7 +1163,7 @@ namespace lormero.ConexaoNfe4
                 //monta a url com o endpoint para conexão
                 string url = string.Empty;
 
-                url = urlAuth + "/api/catalog/pvt/stockkeepingunit?refId=" + CodigoRefId;
+                url = urlAuth + "/api/catalog/pvt/stockkeepingunit?refId=" + Uri.EscapeDataString(CodigoRefId);
 
                 //Configurando a requisição do tipo GET
                 var request = (HttpWebRequest)WebRequest.Create(url);
@@ -1178,7 +1178,7 @@ namespace lormero.ConexaoNfe4
                     var responseText = "";
                     using (var streamReader = new StreamReader(response.GetResponseStream()))
                     {
-                        if (response.StatusDescription.ToUpper() == "OK")
+                        if ((int)response.StatusCode / 100 == 2)
                         {
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
