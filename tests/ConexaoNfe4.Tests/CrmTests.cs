@@ -33,9 +33,11 @@ public class CrmTests
         Assert.Equal("123.456.789-09", (string)comItens.Element("cpf"));
         Assert.Equal("", (string)comItens.Element("cnpj"));
         Assert.Equal("ana@lormero.example", (string)comItens.Element("nomeVendedor"));
+        Assert.Equal("Entregar pela manhã [portaria 2]", (string)comItens.Element("observacao"));
 
         var semItens = Pedido(pedidos, "PedidoNaoImportados", "PV-0002");
         Assert.Contains("Não possui produtos", (string)semItens.Element("erro"));
+        Assert.NotNull(Pedido(pedidos, "PedidoNaoImportados", "PV-0006")?.Element("erro"));
         // already in the ERP, or closed before the date asked
         Assert.DoesNotContain(pedidos.Descendants("idPedidoSalesForce"), e => e.Value is "PV-0004" or "PV-0005");
     }
@@ -98,6 +100,8 @@ public class CrmTests
         Assert.Contains(erros, e => e.Contains("Sem Endereço pois o endereço do cliente não estava preenchido"));
         // the account after it has no street of its own and takes none from the accounts before
         Assert.Contains(erros, e => e.Contains("Endereço Incompleto as informações não estão preenchidas"));
+        // no postal code in the address nor in CEP__c
+        Assert.Contains(erros, e => e.Contains("Sem CEP as informações não estão preenchidas"));
     }
 
     [Fact]
@@ -106,7 +110,9 @@ public class CrmTests
         var resultado = Call("ExportarContasReceber", ("json", """
             {"Clientes":{"cliente":[{"ds_documento":"12.345.678/0001-95","total_dias_atraso":"12","vlr_total_titulos_a_vencer":"300.10",
             "vlr_total_titulos_vencidos":"1500.50","qtd_total_titulos_aberto":"3","ds_informacoes":"NF 10","ds_informacoes_a_vencer":"NF 11",
-            "ds_informacoes_12_meses":"","fg_credito_aprovado":"true","vlr_credito_cliente":"5000","vlr_saldo":"3199.40","vlr_total_titulos_aberto":"1500.50"}]}}
+            "ds_informacoes_12_meses":"","fg_credito_aprovado":"true","vlr_credito_cliente":"5000","vlr_saldo":"3199.40","vlr_total_titulos_aberto":"1500.50"},
+            {"ds_documento":"0001","total_dias_atraso":"99","vlr_total_titulos_a_vencer":"1","vlr_total_titulos_vencidos":"1","qtd_total_titulos_aberto":"1",
+            "ds_informacoes":"","ds_informacoes_a_vencer":"","ds_informacoes_12_meses":"","fg_credito_aprovado":"false","vlr_credito_cliente":"1","vlr_saldo":"1","vlr_total_titulos_aberto":"1"}]}}
             """));
 
         Assert.Contains("Cliente: 'Estética Lua' teve a informação do contas a receber atualizada", resultado);

@@ -278,9 +278,9 @@ namespace lormero.ConexaoNfe4
                                 " FROM Account Where Id = '" + Oportunidade.AccountId + "'";
                             queryResult2 = binding.query(consultaCliente);
                             // The query looks up an Account by Id, so at most one record is
-                            // expected. An opportunity without an account makes records null here,
-                            // and the exception aborts the whole call.
-                            Account ClienteVendedor = (Account)queryResult2.records[0];
+                            // expected. An opportunity without an account gets an empty one, and
+                            // the order comes back among those not imported, with its error.
+                            Account ClienteVendedor = queryResult2.size > 0 ? (Account)queryResult2.records[0] : new Account();
 
                             string Nome_Cliente = ClienteVendedor.Razao_Social__c;
                             drPedido["ClienteNome"] = Nome_Cliente;
@@ -425,11 +425,11 @@ namespace lormero.ConexaoNfe4
                             {
                                 // The order JSON is rewritten into {"Pedido": [{...,
                                 // "ProdutoPedido": [...]}]} so that the items become children of
-                                // <Pedido>. Replacing "[" assumes no field value contains "[" or
-                                // "}]". Either character in the data corrupts the JSON.
-                                Tabela_Pedido_Venda_Corrigida = Tabela_Pedido_Venda_Corrigida.Replace("[", "{\"Pedido\": [").Replace("}]", "," );
+                                // <Pedido>. Only the opening "[" and the closing "}]" are rewritten,
+                                // so field values may hold either.
+                                Tabela_Pedido_Venda_Corrigida = "{\"Pedido\": [" + Tabela_Pedido_Venda_Corrigida.Substring(1, Tabela_Pedido_Venda_Corrigida.Length - 3) + ",";
                                 string tabelaprodutopedido = JsonConvert.SerializeObject(dtProdutoPedido);
-                                tabelaprodutopedido = tabelaprodutopedido.Replace("[", " \"ProdutoPedido\": [");
+                                tabelaprodutopedido = " \"ProdutoPedido\": " + tabelaprodutopedido;
                                 // "}]}" closes the Pedido object, its array, and the wrapping
                                 // object in turn.
                                 string jsonCompleto = Tabela_Pedido_Venda_Corrigida + tabelaprodutopedido + "}]}";
@@ -440,7 +440,7 @@ namespace lormero.ConexaoNfe4
                             }
                             else
                             {
-                                Tabela_Pedido_Venda_Corrigida = Tabela_Pedido_Venda_Corrigida.Replace("[", "{\"Pedido\": [");
+                                Tabela_Pedido_Venda_Corrigida = "{\"Pedido\": " + Tabela_Pedido_Venda_Corrigida;
                                 string tabelaProdutoPedido = Tabela_Pedido_Venda_Corrigida + "}";
                                 XmlDocument x = JsonConvert.DeserializeXmlNode(tabelaProdutoPedido, "PedidoVenda");
                                 string a = x.InnerXml.Replace("<PedidoVenda>", "").Replace("</PedidoVenda>", "");
@@ -806,8 +806,7 @@ namespace lormero.ConexaoNfe4
                                 n.Description = "Quantidade em Estoque: " + produtoEstoque + ", Valor do Produto: " + produtoPreçoVenda;
                                 SaveResult[] saveResults = binding.update(new sObject[] { n });
 
-                                // A failure overwrites resultado, discarding earlier success
-                                // messages. Later successes are appended after it.
+                                // Successes and failures are appended to resultado in turn.
                                 for (int i = 0; i < saveResults.Length; i++)
                                 {
                                     if (saveResults[i].success)
@@ -816,7 +815,7 @@ namespace lormero.ConexaoNfe4
                                     }
                                     else
                                     {
-                                        resultado = " Error: could not create sobject for array element " + i + ".";
+                                        resultado += " Error: could not create sobject for array element " + i + ".";
                                         resultado += "   The error reported was: " + saveResults[i].errors[0].message + "\n";
                                     }
                                 }
@@ -851,7 +850,7 @@ namespace lormero.ConexaoNfe4
                                 }
                                 else
                                 {
-                                    resultado = " Error: could not create sobject for array element " + i + ".";
+                                    resultado += " Error: could not create sobject for array element " + i + ".";
                                     resultado += "   The error reported was: " + saveResults[i].errors[0].message + "\n";
                                 }
                             }
@@ -1146,9 +1145,9 @@ namespace lormero.ConexaoNfe4
                                     if (!string.IsNullOrEmpty(a.ShippingAddress.postalCode))
                                         cep = a.ShippingAddress.postalCode.Replace("-", "").Replace(".", "").Trim();
                                     // CEP__c is the fallback when the address has no postal code.
-                                    // It throws if that field is also null.
+                                    // When that field is also empty, the client comes back as an erro.
                                     if (string.IsNullOrEmpty(cep))
-                                        cep = a.CEP__c.Replace("-", "").Replace(".", "").Trim();
+                                        cep = (a.CEP__c ?? "").Replace("-", "").Replace(".", "").Trim();
 
                                     bairro = a.Bairro_de_Cobranca__c;
                                     // ToString() on a null number field throws, and the exception
@@ -1195,7 +1194,7 @@ namespace lormero.ConexaoNfe4
                                     if (!string.IsNullOrEmpty(a.BillingAddress.postalCode))
                                         cep = a.BillingAddress.postalCode.Replace("-", "").Replace(".", "").Trim();
                                     if (string.IsNullOrEmpty(cep))
-                                        cep = a.CEP__c.Replace("-", "").Replace(".", "").Trim();
+                                        cep = (a.CEP__c ?? "").Replace("-", "").Replace(".", "").Trim();
                                     bairro = a.Bairro_de_Cobranca__c;
                                     numero = a.N_mero_de_Cobranca__c.ToString();
                                     complemento = a.Complemento_de_Cobranca__c;
@@ -1345,9 +1344,9 @@ namespace lormero.ConexaoNfe4
                     XmlNode valorTotalemAtrasoNode = blog.SelectNodes("vlr_total_titulos_aberto").Item(0);
                     valorTotalemAtraso = valorTotalemAtrasoNode.InnerXml;
 
-                    // The match is a LIKE substring, so a short document can match a different
-                    // account. Only records[0] is updated.
-                    query = "SELECT  id,Name,Empresa_de_Faturamento__c FROM Account where CPF_CNPJ__c like  '%" + EscaparSoql(id_nome_cliente_sales_force) + "%'";
+                    // The document must match the account's CPF_CNPJ__c exactly. Only records[0]
+                    // is updated.
+                    query = "SELECT  id,Name,Empresa_de_Faturamento__c FROM Account where CPF_CNPJ__c =  '" + EscaparSoql(id_nome_cliente_sales_force) + "'";
 
                     queryResult = binding.query(query);
 
@@ -1407,7 +1406,7 @@ namespace lormero.ConexaoNfe4
                             }
                             else
                             {
-                                resultado = " <erro> Error: could not create sobject for array element " + i + ".";
+                                resultado += " <erro> Error: could not create sobject for array element " + i + ".";
                                 resultado += "   The error reported was: " + saveResults[i].errors[0].message + "\n </erro>";
                             }
                         }
@@ -1525,7 +1524,7 @@ namespace lormero.ConexaoNfe4
                                 }
                                 else
                                 {
-                                    resultado = " <erro> Error: could not create sobject for array element " + j + ".";
+                                    resultado += " <erro> Error: could not create sobject for array element " + j + ".";
                                     resultado += "   The error reported was: " + saveResults[j].errors[0].message + "\n </erro>";
                                 }
                             }
@@ -1649,7 +1648,7 @@ namespace lormero.ConexaoNfe4
                                 }
                                 else
                                 {
-                                    resultado = " <erro> Error: could not create sobject for array element " + j + ".";
+                                    resultado += " <erro> Error: could not create sobject for array element " + j + ".";
                                     resultado += "   The error reported was: " + saveResults[j].errors[0].message + "\n </erro>";
                                 }
                             }
