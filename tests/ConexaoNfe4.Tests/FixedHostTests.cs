@@ -112,4 +112,24 @@ public class FixedHostTests
         Assert.Equal(400, retorno.GetProperty("StatusCode").GetInt32());
         Assert.Contains("401", retorno.GetProperty("Conteudo").GetString());
     }
+
+    [Fact]
+    public void CriarBoleto_calls_at_the_same_time_each_use_their_own_client()
+    {
+        var status = new int[16];
+        Parallel.For(0, status.Length, new ParallelOptions { MaxDegreeOfParallelism = 8 },
+            i => status[i] = CriarBoleto(Random.Shared.Next(1, 999_999).ToString(), i % 2 == 0 ? "segredo-erp" : "segredo-errado").GetProperty("StatusCode").GetInt32());
+
+        Assert.Equal(Enumerable.Range(0, status.Length).Select(i => i % 2 == 0 ? 201 : 400), status);
+    }
+
+    [Fact]
+    public void Itau_CriarBoleto_without_the_certificate_of_its_folder_returns_BadRequest()
+    {
+        var retorno = JsonDocument.Parse(Soap.Text("ConexaoItau", "CriarBoleto", ("boleto", Campos()),
+            ("objConfig", Campos(("Homologacao", "true"), ("ClientID", "cliente-erp"), ("ClientSecret", "segredo-erp"), ("Token", ""), ("DsPasta", "SEMCERT"))))).RootElement;
+
+        Assert.Equal(400, retorno.GetProperty("status").GetInt32());
+        Assert.Contains("CERTIFICADO_ITAU_SEMCERT", retorno.GetProperty("result").GetString());
+    }
 }

@@ -28,31 +28,36 @@ namespace lormero.ConexaoNfe4
         private static string authUrl = "";
         private static DateTime? dataHoraExpiracaoToken = null;
         private static string token = "";
+        // CriarBoleto e AlteracaoBoletoBB usam a configuração acima uma chamada por vez
+        private static readonly object travaConfiguracao = new object();
 
         [WebMethod]
         public string CriarBoleto(clsBancoBrasilAPI boleto, clsConfiguracaoAPI objConfig)
         {
-            isHomologacao = objConfig.Homologacao;
-
-            urlRoot = isHomologacao ? "api.hm.bb.com.br" : "api.bb.com.br";
-            apiUrl = "https://" + urlRoot + "/cobrancas/v2/boletos";
-            authUrl = isHomologacao ? "https://oauth.hm.bb.com.br/oauth/token" : "https://oauth.bb.com.br/oauth/token";
-
-            clientId = objConfig.ClientID;
-            clientSecret = objConfig.ClientSecret;
-            developerAppKey = objConfig.AppKey;
-            token = objConfig.Token;
-
-            try
+            lock (travaConfiguracao)
             {
-                if (string.IsNullOrEmpty(token))
-                    token = ObterToken();
-                return EnviarBoleto(token, boleto);
-            }
-            catch (Exception ex)
-            {
-                var objRetorno = new { StatusCode = HttpStatusCode.BadRequest, Conteudo = ex.Message, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
-                return JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
+                isHomologacao = objConfig.Homologacao;
+
+                urlRoot = isHomologacao ? "api.hm.bb.com.br" : "api.bb.com.br";
+                apiUrl = "https://" + urlRoot + "/cobrancas/v2/boletos";
+                authUrl = isHomologacao ? "https://oauth.hm.bb.com.br/oauth/token" : "https://oauth.bb.com.br/oauth/token";
+
+                clientId = objConfig.ClientID;
+                clientSecret = objConfig.ClientSecret;
+                developerAppKey = objConfig.AppKey;
+                token = objConfig.Token;
+
+                try
+                {
+                    if (string.IsNullOrEmpty(token))
+                        token = ObterToken();
+                    return EnviarBoleto(token, boleto);
+                }
+                catch (Exception ex)
+                {
+                    var objRetorno = new { StatusCode = HttpStatusCode.BadRequest, Conteudo = ex.Message, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
+                    return JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
+                }
             }
         }
 
@@ -114,34 +119,37 @@ namespace lormero.ConexaoNfe4
         [WebMethod]
         public string AlteracaoBoletoBB(string nroDoc, string id, string numeroConvenio, string appKey)
         {
-            string strRetorno = string.Empty;
-
-            try
+            lock (travaConfiguracao)
             {
-                if (string.IsNullOrEmpty(token))
-                    token = ObterToken();
+                string strRetorno = string.Empty;
 
-                using (var httpClient = CriarHttpClient(token))
+                try
                 {
-                    string tipoKey = isHomologacao ? "?gw-app-key=" : "?gw-dev-app-key=";
-                    var alteracao = new { numeroConvenio = numeroConvenio, indicadorAlterarSeuNumero = "S", alteracaoSeuNumero = new { codigoSeuNumero = nroDoc } };
-                    var request = new HttpRequestMessage(new HttpMethod("PATCH"), "https://" + urlRoot + "/cobrancas/v2/boletos/" + id + tipoKey + appKey);
-                    request.Content = new StringContent(JsonConvert.SerializeObject(alteracao), Encoding.UTF8, "application/json");
+                    if (string.IsNullOrEmpty(token))
+                        token = ObterToken();
 
-                    ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-                    var response = httpClient.SendAsync(request).Result;
+                    using (var httpClient = CriarHttpClient(token))
+                    {
+                        string tipoKey = isHomologacao ? "?gw-app-key=" : "?gw-dev-app-key=";
+                        var alteracao = new { numeroConvenio = numeroConvenio, indicadorAlterarSeuNumero = "S", alteracaoSeuNumero = new { codigoSeuNumero = nroDoc } };
+                        var request = new HttpRequestMessage(new HttpMethod("PATCH"), "https://" + urlRoot + "/cobrancas/v2/boletos/" + id + tipoKey + appKey);
+                        request.Content = new StringContent(JsonConvert.SerializeObject(alteracao), Encoding.UTF8, "application/json");
 
-                    var objRetorno = new { StatusCode = response.StatusCode, Conteudo = response.Content.ReadAsStringAsync().Result, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
+                        ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                        var response = httpClient.SendAsync(request).Result;
+
+                        var objRetorno = new { StatusCode = response.StatusCode, Conteudo = response.Content.ReadAsStringAsync().Result, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
+                        strRetorno = JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
+                    }
+                }
+                catch (Exception ex)
+                {
+                    var objRetorno = new { StatusCode = HttpStatusCode.BadRequest, Conteudo = ex.Message, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
                     strRetorno = JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
                 }
-            }
-            catch (Exception ex)
-            {
-                var objRetorno = new { StatusCode = HttpStatusCode.BadRequest, Conteudo = ex.Message, TokenExpiraEm = dataHoraExpiracaoToken, TokenGerado = token };
-                strRetorno = JsonConvert.SerializeObject(objRetorno, Formatting.Indented);
-            }
 
-            return strRetorno;
+                return strRetorno;
+            }
         }
     }
 }

@@ -35,36 +35,41 @@ namespace lormero.ConexaoNfe4
         private static string caminhoFisico = "";
         private static X509Certificate2 certificate = null;
         private static string _ds_pasta = "";
+        // CriarBoleto usa a configuração acima uma chamada por vez
+        private static readonly object travaConfiguracao = new object();
         [WebMethod]
         public string CriarBoleto(clsItau boleto, clsConfiguracaoAPI objConfig)
         {
-            isHomologacao = objConfig.Homologacao;
-            urlRoot = "https://api.itau.com.br/cash_management/v2";
-            apiUrl = urlRoot + "/boletos";
-            authUrl = "https://sts.itau.com.br/api/oauth/token";
-            clientId = objConfig.ClientID;
-            clientSecret = objConfig.ClientSecret;
-            developerAppKey = objConfig.AppKey;
-            token = objConfig.Token;
-            caminhoFisico = objConfig.CaminhoFisicoArquivo;
-            _ds_pasta = objConfig.DsPasta;
-
-            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
-            try
+            lock (travaConfiguracao)
             {
-                if (string.IsNullOrEmpty(token))
-                    token = GetToken();
+                isHomologacao = objConfig.Homologacao;
+                urlRoot = "https://api.itau.com.br/cash_management/v2";
+                apiUrl = urlRoot + "/boletos";
+                authUrl = "https://sts.itau.com.br/api/oauth/token";
+                clientId = objConfig.ClientID;
+                clientSecret = objConfig.ClientSecret;
+                developerAppKey = objConfig.AppKey;
+                token = objConfig.Token;
+                caminhoFisico = objConfig.CaminhoFisicoArquivo;
+                _ds_pasta = objConfig.DsPasta;
 
-                string response = EnviarBoleto(token, boleto);
-                return response;
+                ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
+                try
+                {
+                    if (string.IsNullOrEmpty(token))
+                        token = GetToken();
+
+                    string response = EnviarBoleto(token, boleto);
+                    return response;
+                }
+                catch (Exception ex)
+                {
+                    var retorno = new { status = HttpStatusCode.BadRequest, result = ex.Message, exipiratin = dataHoraExpiracaoToken, token = token };
+                    return JsonConvert.SerializeObject(retorno, Formatting.Indented);
+                }
+
+
             }
-            catch (Exception ex)
-            {
-                var retorno = new { status = HttpStatusCode.BadRequest, result = ex.Message, exipiratin = dataHoraExpiracaoToken, token = token };
-                return JsonConvert.SerializeObject(retorno, Formatting.Indented);
-            }
-
-
         }
         public string GetToken()
         {
@@ -73,6 +78,7 @@ namespace lormero.ConexaoNfe4
             //chamada do store para acessar o certificado
             X509Store certStore = new X509Store(StoreName.My, StoreLocation.LocalMachine);
             certStore.Open(OpenFlags.ReadOnly);
+            certificate = null;
             foreach (var cert in certStore.Certificates)
             {
                 if (cert.FriendlyName == "CERTIFICADO_ITAU_" + _ds_pasta)
@@ -81,6 +87,8 @@ namespace lormero.ConexaoNfe4
                     break;
                 }
             }
+            if (certificate == null)
+                throw new Exception("Certificado CERTIFICADO_ITAU_" + _ds_pasta + " não encontrado.");
 
             //realizando a chamada http com o certificado
             HttpClientHandler httpClientHandler = new HttpClientHandler
@@ -116,6 +124,7 @@ namespace lormero.ConexaoNfe4
             {
                 Console.WriteLine("Erro: " + ex.Message);
                 Console.WriteLine("Inner: " + ex.InnerException?.Message);
+                throw;
             }
 
             dynamic responseData = JsonConvert.DeserializeObject(responseToken);
