@@ -398,7 +398,7 @@ namespace lormero.ConexaoNfe4
                 System.Configuration.AppSettingsReader configuracao = new System.Configuration.AppSettingsReader();
                 string pasta = Path.GetFullPath(Path.Combine(HttpRuntime.AppDomainAppPath, configuracao.GetValue("pastaArquivos", typeof(string)).ToString()));
                 string destino = Path.GetFullPath(Path.Combine(pasta, caminhoFisico));
-                if (!destino.StartsWith(pasta.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar))
+                if (!destino.StartsWith(pasta.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
                     throw new InvalidOperationException("O arquivo deve ficar na pasta " + pasta + ": " + caminhoFisico);
                 if (!new Uri(urlImagem).AbsoluteUri.StartsWith(configuracao.GetValue("urlArquivosNuvemShop", typeof(string)).ToString(), StringComparison.OrdinalIgnoreCase))
                     throw new InvalidOperationException("Endereço fora dos arquivos da Nuvem Shop: " + urlImagem);
