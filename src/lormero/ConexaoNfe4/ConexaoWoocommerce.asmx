@@ -1,1 +1,1 @@
-<%@ WebService Language="C#" CodeBehind="ConexaoWoocommerce.cs" Class="lormero.ConexaoNfe4.ConexaoWoocommerce" %>
+<%@ WebService Language="C#" CodeBehind="ConexaoWoocommerce.asmx.cs" Class="lormero.ConexaoNfe4.ConexaoWoocommerce" %>
