@@ -41,7 +41,6 @@ namespace lormero.ConexaoNfe4
         [WebMethod]
         public string ImportarPedidoVenda(string username, string password, string token, string DataImportacao)
         {
-            string resultado = "";
             LoginResult lr = new LoginResult();
             SforceService binding = new SforceService();
             try
@@ -54,7 +53,6 @@ namespace lormero.ConexaoNfe4
                 // The SOAP login takes the security token appended directly to the password, with
                 // no separator.
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 // Every call after login must go to the instance URL that login returned, and must
                 // carry the session id in the header.
                 binding.Url = lr.serverUrl;
@@ -62,8 +60,6 @@ namespace lormero.ConexaoNfe4
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
                 // First getUserInfo result:
 
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
                 GetUserInfoResult userInfo = lr.userInfo;
 
                 string userId = userInfo.userId;
@@ -71,7 +67,7 @@ namespace lormero.ConexaoNfe4
                 string orgName = userInfo.userEmail;
 
                 QueryResult queryResult = null;
-                QueryResult queryResult2 = null;
+                QueryResult queryResultCliente = null;
                 Contact Contato = new Contact();
 
                 DataTable dtPedidos = new DataTable();
@@ -149,7 +145,7 @@ namespace lormero.ConexaoNfe4
                     // With no date given, the start date is the first day of the previous month.
                     // Example: run on 17 March, subtract 16 days to reach 1 March, then one month
                     // to reach 1 February, sent as 2024-02-01.
-                    DiaUltimaImportacao = DiaUltimaImportacao.AddDays(-(Convert.ToInt32(DiaUltimaImportacao.Day) - 1));
+                    DiaUltimaImportacao = DiaUltimaImportacao.AddDays(-(DiaUltimaImportacao.Day - 1));
                     DiaUltimaImportacao = DiaUltimaImportacao.AddMonths(-1);
                     data_Send_Adex = DiaUltimaImportacao.ToString("yyyy-MM-dd");
                 }
@@ -276,11 +272,11 @@ namespace lormero.ConexaoNfe4
                             consultaCliente = "SELECT Name,id, Phone, BillingAddress, ShippingAddress,Bairro_de_Cobranca__c,Bairro_de_Entrega__c,	N_mero_de_Cobranca__c," +
                                 "N_mero_de_Entrega__c,Complemento_de_Cobranca__c,Complemento_de_Entrega__c,Empresa_de_Faturamento__c,CPF_CNPJ__c, Razao_Social__c, (select Name, MobilePhone, Email from Contacts) " +
                                 " FROM Account Where Id = '" + Oportunidade.AccountId + "'";
-                            queryResult2 = binding.query(consultaCliente);
+                            queryResultCliente = binding.query(consultaCliente);
                             // The query looks up an Account by Id, so at most one record is
                             // expected. An opportunity without an account gets an empty one, and
                             // the order comes back among those not imported, with its error.
-                            Account ClienteVendedor = queryResult2.size > 0 ? (Account)queryResult2.records[0] : new Account();
+                            Account ClienteVendedor = queryResultCliente.size > 0 ? (Account)queryResultCliente.records[0] : new Account();
 
                             string Nome_Cliente = ClienteVendedor.Razao_Social__c;
                             drPedido["ClienteNome"] = Nome_Cliente;
@@ -447,8 +443,7 @@ namespace lormero.ConexaoNfe4
                                 // The error tag is spliced in just before the closing </Pedido>.
                                 // Removing every "</Pedido>" assumes the fragment holds a single
                                 // order.
-                                string a2 = a.Replace("</Pedido>", "") + erroPedido + "</Pedido>";  
-                                pedidosNaoImportados += a2;
+                                pedidosNaoImportados += a.Replace("</Pedido>", "") + erroPedido + "</Pedido>";
                             }
 
                             // Both tables are cleared so the next order serializes only its own
@@ -482,8 +477,7 @@ namespace lormero.ConexaoNfe4
                         }
                         catch (Exception ex)
                         {
-                            string ex2 = "<erro>" + ex.Message + "</erro>";
-                            return ex2;
+                            return "<erro>" + ex.Message + "</erro>";
                         }
                         return x;
                     }
@@ -497,8 +491,7 @@ namespace lormero.ConexaoNfe4
                     }
                     catch (Exception ex)
                     {
-                        string ex2 = "<erro>" + ex.Message + "</erro>";
-                        return ex2;
+                        return "<erro>" + ex.Message + "</erro>";
                     }
                     return x;
                 }
@@ -508,17 +501,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + "</erro>";
+                string erro = "<erro>" + ex.Message + "</erro>";
                 try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
         }
 
@@ -538,12 +530,9 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
                 QueryResult queryResult = null;
            
                 XmlDocument obj = Newtonsoft.Json.JsonConvert.DeserializeXmlNode(json, "lormero");
@@ -571,7 +560,7 @@ namespace lormero.ConexaoNfe4
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
@@ -580,167 +569,167 @@ namespace lormero.ConexaoNfe4
                             // fields of the same product together, ordered A to I. Example: two
                             // products give ":2 A *sku1:1 A *sku2". A value containing ':' would
                             // split wrongly.
-                            codigoSKU = codigoSKU + ":" + j + " A *" + iterator.Current.Value.ToString();
+                            codigoSKU = codigoSKU + ":" + j + " A *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
                         codigoSKUS = codigoSKU ?? "";
                     }
 
-                    string dados = "";
-                    string dados2 = "";
+                    string descricao = "";
+                    string descricoes = "";
                     iterator = navigator.Select("lormero/Produtos/produto/ds_produto", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados = dados + ":" + j + " B *" + iterator.Current.Value.ToString();
+                            descricao = descricao + ":" + j + " B *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados2 = dados ?? "";
+                        descricoes = descricao ?? "";
                     }
 
-                    string dados3 = "";
-                    string dados4 = "";
+                    string codigoBarra = "";
+                    string codigosBarra = "";
                     iterator = navigator.Select("lormero/Produtos/produto/ds_codigo_barra", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados3 = dados3 + ":" + j + " C *" + iterator.Current.Value.ToString();
+                            codigoBarra = codigoBarra + ":" + j + " C *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados4 = dados3 ?? "";
+                        codigosBarra = codigoBarra ?? "";
                     }
 
-                    string dados5 = "";
-                    string dados6 = "";
+                    string pesoEmbalagem = "";
+                    string pesosEmbalagem = "";
 
                     iterator = navigator.Select("lormero/Produtos/produto/nr_peso_embalagem", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados5 = dados5 + ":" + j + " D *" + iterator.Current.Value.ToString();
+                            pesoEmbalagem = pesoEmbalagem + ":" + j + " D *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados6 = dados5 ?? "";
+                        pesosEmbalagem = pesoEmbalagem ?? "";
                     }
 
 
-                    string dados7 = "";
-                    string dados8 = "";
+                    string quantidade = "";
+                    string quantidades = "";
 
                     iterator = navigator.Select("lormero/Produtos/produto/nr_quantidade", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados7 = dados7 + ":" + j + " E *" + iterator.Current.Value.ToString();
+                            quantidade = quantidade + ":" + j + " E *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados8 = dados7 ?? "";
+                        quantidades = quantidade ?? "";
                     }
 
-                    string dados9 = "";
-                    string dados10 = "";
+                    string precoVenda = "";
+                    string precosVenda = "";
 
                     iterator = navigator.Select("lormero/Produtos/produto/vlr_preco_venda", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados9 = dados9 + ":" + j + " F *" + iterator.Current.Value.ToString();
+                            precoVenda = precoVenda + ":" + j + " F *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados10 = dados9 ?? "";
+                        precosVenda = precoVenda ?? "";
                     }
 
-                    string dados11 = "";
-                    string dados12 = "";
+                    string ncm = "";
+                    string ncms = "";
 
                     iterator = navigator.Select("lormero/Produtos/produto/cd_ncm", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados11 = dados11 + ":" + j + " G *" + iterator.Current.Value.ToString();
+                            ncm = ncm + ":" + j + " G *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados12 = dados11 ?? "";
+                        ncms = ncm ?? "";
                     }
 
-                    string dados13 = "";
-                    string dados14 = "";
+                    string custoTotal = "";
+                    string custosTotais = "";
 
                     iterator = navigator.Select("lormero/Produtos/produto/vlr_custo_total", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados13 = dados13 + ":" + j + " H *" + iterator.Current.Value.ToString();
+                            custoTotal = custoTotal + ":" + j + " H *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados14 = dados13 ?? "";
+                        custosTotais = custoTotal ?? "";
                     }
 
-                    string dados15 = "";
-                    string dados16 = "";
+                    string codigoEspecificacaoST = "";
+                    string codigosEspecificacaoST = "";
 
                     iterator = navigator.Select("lormero/Produtos/produto/nr_codigo_especificacao_st", nsmgr);
                     iterator.MoveNext();
 
                     if (iterator.Count > 0)
                     {
-                        int j = Convert.ToInt32(iterator.Count.ToString());
+                        int j = iterator.Count;
 
                         while (j > 0)
                         {
-                            dados15 = dados15 + ":" + j + " I *" + iterator.Current.Value.ToString();
+                            codigoEspecificacaoST = codigoEspecificacaoST + ":" + j + " I *" + iterator.Current.Value;
                             iterator.MoveNext();
                             j--;
                         }
-                        dados16 = dados15 ?? "";
+                        codigosEspecificacaoST = codigoEspecificacaoST ?? "";
                     }
 
                     // Split on ':' yields an empty first element, which the invariant sort places
                     // first. Records are then read from index 1 in blocks of nine.
-                    string total = codigoSKUS + dados2 + dados4 + dados6 + dados8 + dados10 + dados12 + dados14 + dados16;
+                    string total = codigoSKUS + descricoes + codigosBarra + pesosEmbalagem + quantidades + precosVenda + ncms + custosTotais + codigosEspecificacaoST;
                     string[] values = total.Split(':');
                     // tamanho is the count of the last selected field
                     // (nr_codigo_especificacao_st), and it is taken as the product count. Every
@@ -786,10 +775,10 @@ namespace lormero.ConexaoNfe4
                         {
                             if (queryResult.records.Length > 0)
                             {
-                                Product2 obj5 = (Product2)queryResult.records[0];
+                                Product2 produto = (Product2)queryResult.records[0];
 
                                 Product2 n = new Product2();
-                                n.Id = obj5.Id;
+                                n.Id = produto.Id;
                                 // '.' is swapped for ',' before parsing, which assumes the server
                                 // culture uses ',' as its decimal separator.
                                 n.CMV__c = produtoCustoTotal == "" ? Convert.ToDouble("0") : Convert.ToDouble(produtoCustoTotal.Replace('.', ','));
@@ -861,17 +850,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + "</erro>";
+                string erro = "<erro>" + ex.Message + "</erro>";
                try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
            // The check looks for "Erro". The failure text uses "Error", which does not contain
            // "Erro", so this branch is not reached by those messages.
@@ -899,39 +887,32 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
 
-                string email_representante = "";
-                string query1 = "";  
+                string consultaUsuario = "";
+                string consultaProprietarios = "";  
 
                 QueryResult queryResult = null;
-                QueryResult queryResult2 = null;
+                QueryResult queryResultUsuario = null;
 
-                Contact Contato = new Contact();
 
                 // The address and phone variables are declared outside the loop and emptied for
                 // each owner, so an owner with missing fields gets them empty.
                 string x = "";
-                string id_representante = "";
-                string email = "";
                 string endereco = "";
                 string cidade = "";
                 string estado = "";
                 string cep = "";
                 string telefone = "";
-                string telefonecelular = "";
                 // Grouping by Ownerid gives one aggregate row per owner. The owner id is read as
                 // the first element of the raw aggregate XML.
-                query1 = "SELECT Ownerid, COUNT (Id) FROM Opportunity GROUP BY Ownerid";
+                consultaProprietarios = "SELECT Ownerid, COUNT (Id) FROM Opportunity GROUP BY Ownerid";
 
 
 
-                queryResult = binding.query(query1);
+                queryResult = binding.query(consultaProprietarios);
 
                 if (queryResult.records != null)
                 {
@@ -944,14 +925,14 @@ namespace lormero.ConexaoNfe4
                             endereco = cidade = estado = cep = telefone = "";
                             AggregateResult aggregateResult = (AggregateResult)queryResult.records[i];
 
-                            string recordIDVALUE = aggregateResult.Any[0].InnerXml;
-                            email_representante = "SELECT Name, Id, Email, Address, Phone, MobilePhone FROM User where Id = '" + recordIDVALUE + "'";
-                            queryResult2 = binding.query(email_representante);
+                            string idProprietario = aggregateResult.Any[0].InnerXml;
+                            consultaUsuario = "SELECT Name, Id, Email, Address, Phone, MobilePhone FROM User where Id = '" + idProprietario + "'";
+                            queryResultUsuario = binding.query(consultaUsuario);
                             
-                            if (queryResult2.size > 0)
+                            if (queryResultUsuario.size > 0)
                             {
 
-                                User u = (User)queryResult2.records[0];
+                                User u = (User)queryResultUsuario.records[0];
 
                                 string nome_rep_venda = u.Name;
                                 string email_rep_venda = u.Email;
@@ -1016,17 +997,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + "</erro>";
+                string erro = "<erro>" + ex.Message + "</erro>";
                 try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
         }
 
@@ -1044,12 +1024,9 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
 
                 string query = "";
 
@@ -1064,7 +1041,6 @@ namespace lormero.ConexaoNfe4
                 string estado = "";
                 string cep = "";
                 string telefone = "";
-                string telefonecelular = "";
                 string nome = "";
                 string email = "";
                 string ddd = "";
@@ -1095,13 +1071,13 @@ namespace lormero.ConexaoNfe4
 
                             if (!IsDeleted)
                             {
-                                string squarefyZipcodeRazao = a.Name;
-                                string squarefyZipcodeFantaia = a.Name;
-                                string squarefyZipcodeCpf = a.CPF_CNPJ__c;
-                                string squarefyZipcodeCnpj = a.CPF_CNPJ__c;                               
-                                string squarefyZipcodeInscricao = a.Inscri_o_Estadual__c;
-                                if (string.IsNullOrEmpty(squarefyZipcodeInscricao))
-                                    squarefyZipcodeInscricao = "ISENTO";
+                                string razaoSocial = a.Name;
+                                string nomeFantasia = a.Name;
+                                string cpf = a.CPF_CNPJ__c;
+                                string cnpj = a.CPF_CNPJ__c;                               
+                                string inscricaoEstadual = a.Inscri_o_Estadual__c;
+                                if (string.IsNullOrEmpty(inscricaoEstadual))
+                                    inscricaoEstadual = "ISENTO";
 
 
                                 if (a.Contacts != null)
@@ -1155,17 +1131,14 @@ namespace lormero.ConexaoNfe4
                                     numero = a.N_mero_de_Cobranca__c.ToString();
                                     complemento = a.Complemento_de_Cobranca__c;
 
-                                    bool erro = false;
-
-
                                     // The CPF and CNPJ checks both test the same CPF_CNPJ__c
                                     // value. The DDD check always passes because ddd is set to a
                                     // constant.
-                                    if (!string.IsNullOrEmpty(squarefyZipcodeRazao) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeFantaia) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeCpf) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeCnpj) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeInscricao) &&
+                                    if (!string.IsNullOrEmpty(razaoSocial) &&
+                                        !string.IsNullOrEmpty(nomeFantasia) &&
+                                        !string.IsNullOrEmpty(cpf) &&
+                                        !string.IsNullOrEmpty(cnpj) &&
+                                        !string.IsNullOrEmpty(inscricaoEstadual) &&
                                         !string.IsNullOrEmpty(endereco) &&
                                         !string.IsNullOrEmpty(numero) &&
                                         !string.IsNullOrEmpty(bairro) &&
@@ -1175,10 +1148,10 @@ namespace lormero.ConexaoNfe4
                                         !string.IsNullOrEmpty(nome) &&
                                         !string.IsNullOrEmpty(ddd)
                                         )
-                                        x += "<content><dadoscliente><dadocliente><razaosocial>" + squarefyZipcodeRazao + "</razaosocial> <nomefantasia>" + squarefyZipcodeFantaia + "</nomefantasia><cpf>" + squarefyZipcodeCpf + "</cpf><cnpj> " + squarefyZipcodeCnpj + "</cnpj><inscricaoestadual>" + squarefyZipcodeInscricao + "</inscricaoestadual></dadocliente> <enderecos><endereco><rua>" + endereco + "</rua><numero>" + numero + "</numero><complemento>" + complemento + "</complemento><bairro>" + bairro + "</bairro><cidade>" + cidade + "</cidade><cep>" + cep + "</cep><uf>" + estado + "</uf></endereco><pessoa><nome>" + nome + "</nome><email>" + email + "</email><telefone><ddd>" + ddd + "</ddd><numero>" + telefone + "</numero></telefone></pessoa></enderecos></dadoscliente></content>";
+                                        x += "<content><dadoscliente><dadocliente><razaosocial>" + razaoSocial + "</razaosocial> <nomefantasia>" + nomeFantasia + "</nomefantasia><cpf>" + cpf + "</cpf><cnpj> " + cnpj + "</cnpj><inscricaoestadual>" + inscricaoEstadual + "</inscricaoestadual></dadocliente> <enderecos><endereco><rua>" + endereco + "</rua><numero>" + numero + "</numero><complemento>" + complemento + "</complemento><bairro>" + bairro + "</bairro><cidade>" + cidade + "</cidade><cep>" + cep + "</cep><uf>" + estado + "</uf></endereco><pessoa><nome>" + nome + "</nome><email>" + email + "</email><telefone><ddd>" + ddd + "</ddd><numero>" + telefone + "</numero></telefone></pessoa></enderecos></dadoscliente></content>";
                                     else
                                     {
-                                        x += " <erro>houve um erro ao importar o cliente: " + squarefyZipcodeRazao + " as informações não estão preenchidas corretamente, verifique o cadastro do cliente </erro>";
+                                        x += " <erro>houve um erro ao importar o cliente: " + razaoSocial + " as informações não estão preenchidas corretamente, verifique o cadastro do cliente </erro>";
                                     }
 
                                 }
@@ -1199,13 +1172,11 @@ namespace lormero.ConexaoNfe4
                                     numero = a.N_mero_de_Cobranca__c.ToString();
                                     complemento = a.Complemento_de_Cobranca__c;
 
-                                    bool erro = false;
-
-                                    if (!string.IsNullOrEmpty(squarefyZipcodeRazao) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeFantaia) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeCpf) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeCnpj) &&
-                                        !string.IsNullOrEmpty(squarefyZipcodeInscricao) &&
+                                    if (!string.IsNullOrEmpty(razaoSocial) &&
+                                        !string.IsNullOrEmpty(nomeFantasia) &&
+                                        !string.IsNullOrEmpty(cpf) &&
+                                        !string.IsNullOrEmpty(cnpj) &&
+                                        !string.IsNullOrEmpty(inscricaoEstadual) &&
                                         !string.IsNullOrEmpty(endereco) &&
                                         !string.IsNullOrEmpty(numero) &&
                                         !string.IsNullOrEmpty(bairro) &&
@@ -1215,15 +1186,15 @@ namespace lormero.ConexaoNfe4
                                         !string.IsNullOrEmpty(nome) &&
                                         !string.IsNullOrEmpty(ddd)
                                         )
-                                        x += "<content><dadoscliente><dadocliente><razaosocial>" + squarefyZipcodeRazao + "</razaosocial> <nomefantasia>" + squarefyZipcodeFantaia + "</nomefantasia><cpf>" + squarefyZipcodeCpf + "</cpf><cnpj> " + squarefyZipcodeCnpj + "</cnpj><inscricaoestadual>" + squarefyZipcodeInscricao + "</inscricaoestadual></dadocliente> <enderecos><endereco><rua>" + endereco + "</rua><numero>" + numero + "</numero><complemento>" + complemento + "</complemento><bairro>" + bairro + "</bairro><cidade>" + cidade + "</cidade><cep>" + cep + "</cep><uf>" + estado + "</uf></endereco><pessoa><nome>" + nome + "</nome><email>" + email + "</email><telefone><ddd>" + ddd + "</ddd><numero>" + telefone + "</numero></telefone></pessoa></enderecos></dadoscliente></content>";
+                                        x += "<content><dadoscliente><dadocliente><razaosocial>" + razaoSocial + "</razaosocial> <nomefantasia>" + nomeFantasia + "</nomefantasia><cpf>" + cpf + "</cpf><cnpj> " + cnpj + "</cnpj><inscricaoestadual>" + inscricaoEstadual + "</inscricaoestadual></dadocliente> <enderecos><endereco><rua>" + endereco + "</rua><numero>" + numero + "</numero><complemento>" + complemento + "</complemento><bairro>" + bairro + "</bairro><cidade>" + cidade + "</cidade><cep>" + cep + "</cep><uf>" + estado + "</uf></endereco><pessoa><nome>" + nome + "</nome><email>" + email + "</email><telefone><ddd>" + ddd + "</ddd><numero>" + telefone + "</numero></telefone></pessoa></enderecos></dadoscliente></content>";
                                     else
                                     {
-                                        x += " <erro>houve um erro ao importar o cliente: " + squarefyZipcodeRazao + " as informações não estão preenchidas corretamente, verifique o cadastro do cliente </erro>";
+                                        x += " <erro>houve um erro ao importar o cliente: " + razaoSocial + " as informações não estão preenchidas corretamente, verifique o cadastro do cliente </erro>";
                                     }
                                 }
                                 else
                                 {
-                                    x += "<erro> erro ao importar o cliente : " + squarefyZipcodeRazao + " pois o endereço do cliente não estava preenchido </erro>";
+                                    x += "<erro> erro ao importar o cliente : " + razaoSocial + " pois o endereço do cliente não estava preenchido </erro>";
                                 }
 
                             }
@@ -1246,17 +1217,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + "</erro>";
+                string erro = "<erro>" + ex.Message + "</erro>";
                 try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
         }
 
@@ -1277,17 +1247,14 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
 
                 QueryResult queryResult = null;
 
                 string query = "";
-                string id_nome_cliente_sales_force;
+                string documentoCliente;
                 string atrasodias = "";
                 string valorTitulosVencer = "";
                 string valorTitulosVencidos = "";
@@ -1301,52 +1268,52 @@ namespace lormero.ConexaoNfe4
                 string valorTotalemAtraso = "";
 
                 XmlDocument obj = Newtonsoft.Json.JsonConvert.DeserializeXmlNode(json, "lormero");
-                XmlNodeList blogList = obj.SelectNodes("lormero/Clientes/cliente");
+                XmlNodeList clientes = obj.SelectNodes("lormero/Clientes/cliente");
 
-                foreach (XmlNode blog in blogList)
+                foreach (XmlNode cliente in clientes)
                 {
                     // A missing child element makes Item(0) null, and reading InnerXml then
                     // throws, which ends processing for all remaining clients.
-                    XmlNode cpfnode = blog.SelectNodes("ds_documento").Item(0);
+                    XmlNode cpfnode = cliente.SelectNodes("ds_documento").Item(0);
 
-                    id_nome_cliente_sales_force = cpfnode.InnerXml;
+                    documentoCliente = cpfnode.InnerXml;
 
-                    XmlNode datavencida_node = blog.SelectNodes("total_dias_atraso").Item(0);
-                    atrasodias = datavencida_node.InnerXml;
+                    XmlNode diasAtrasoNode = cliente.SelectNodes("total_dias_atraso").Item(0);
+                    atrasodias = diasAtrasoNode.InnerXml;
 
-                    XmlNode valorTitulosVencerNode = blog.SelectNodes("vlr_total_titulos_a_vencer").Item(0);
+                    XmlNode valorTitulosVencerNode = cliente.SelectNodes("vlr_total_titulos_a_vencer").Item(0);
                     valorTitulosVencer = valorTitulosVencerNode.InnerXml;
 
-                    XmlNode valorTitulosVencidosNode = blog.SelectNodes("vlr_total_titulos_vencidos").Item(0);
+                    XmlNode valorTitulosVencidosNode = cliente.SelectNodes("vlr_total_titulos_vencidos").Item(0);
                     valorTitulosVencidos = valorTitulosVencidosNode.InnerXml;
 
-                    XmlNode totalTitulosAbertoNode = blog.SelectNodes("qtd_total_titulos_aberto").Item(0);
+                    XmlNode totalTitulosAbertoNode = cliente.SelectNodes("qtd_total_titulos_aberto").Item(0);
                     totalTitulosAberto = totalTitulosAbertoNode.InnerXml;
 
-                    XmlNode informacoesTotalTitulosNode = blog.SelectNodes("ds_informacoes").Item(0);
+                    XmlNode informacoesTotalTitulosNode = cliente.SelectNodes("ds_informacoes").Item(0);
                     informacoesTotalTitulos = informacoesTotalTitulosNode.InnerXml;
 
-                    XmlNode informacoesTotalTitulosVencerNode = blog.SelectNodes("ds_informacoes_a_vencer").Item(0);
+                    XmlNode informacoesTotalTitulosVencerNode = cliente.SelectNodes("ds_informacoes_a_vencer").Item(0);
                     informacoesTotalTitulosVencer = informacoesTotalTitulosVencerNode.InnerXml;
 
-                    XmlNode informacoesTotalTitulosPagoNode = blog.SelectNodes("ds_informacoes_12_meses").Item(0);
+                    XmlNode informacoesTotalTitulosPagoNode = cliente.SelectNodes("ds_informacoes_12_meses").Item(0);
                     informacoesTotalTitulosPago = informacoesTotalTitulosPagoNode.InnerXml;
 
-                    XmlNode creditoAprovadoNode = blog.SelectNodes("fg_credito_aprovado").Item(0);
+                    XmlNode creditoAprovadoNode = cliente.SelectNodes("fg_credito_aprovado").Item(0);
                     creditoAprovado = creditoAprovadoNode.InnerXml;
 
-                    XmlNode valorCreditoAprovadoNode = blog.SelectNodes("vlr_credito_cliente").Item(0);
+                    XmlNode valorCreditoAprovadoNode = cliente.SelectNodes("vlr_credito_cliente").Item(0);
                     valorCreditoAprovado = valorCreditoAprovadoNode.InnerXml;
 
-                    XmlNode valorSaldoNode = blog.SelectNodes("vlr_saldo").Item(0);
+                    XmlNode valorSaldoNode = cliente.SelectNodes("vlr_saldo").Item(0);
                     valorSaldo = valorSaldoNode.InnerXml;
 
-                    XmlNode valorTotalemAtrasoNode = blog.SelectNodes("vlr_total_titulos_aberto").Item(0);
+                    XmlNode valorTotalemAtrasoNode = cliente.SelectNodes("vlr_total_titulos_aberto").Item(0);
                     valorTotalemAtraso = valorTotalemAtrasoNode.InnerXml;
 
                     // The document must match the account's CPF_CNPJ__c exactly. Only records[0]
                     // is updated.
-                    query = "SELECT  id,Name,Empresa_de_Faturamento__c FROM Account where CPF_CNPJ__c =  '" + EscaparSoql(id_nome_cliente_sales_force) + "'";
+                    query = "SELECT  id,Name,Empresa_de_Faturamento__c FROM Account where CPF_CNPJ__c =  '" + EscaparSoql(documentoCliente) + "'";
 
                     queryResult = binding.query(query);
 
@@ -1415,17 +1382,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + resultado + "</erro>";
+                string erro = "<erro>" + ex.Message + resultado + "</erro>";
                 try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
             if (resultado.Contains("erro"))
             {
@@ -1452,13 +1418,10 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
 
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
 
                 QueryResult queryResult = null;
 
@@ -1470,20 +1433,20 @@ namespace lormero.ConexaoNfe4
                 string query = "";
 
                 XmlDocument obj = Newtonsoft.Json.JsonConvert.DeserializeXmlNode(json, "lormero");
-                XmlNodeList blogList = obj.SelectNodes("lormero/NewDataSet/Table");
+                XmlNodeList linhas = obj.SelectNodes("lormero/NewDataSet/Table");
 
-                foreach (XmlNode blog in blogList)
+                foreach (XmlNode linha in linhas)
                 {
-                    XmlNode empresaNode = blog.SelectNodes("empresa").Item(0);
+                    XmlNode empresaNode = linha.SelectNodes("empresa").Item(0);
                     empresa = empresaNode.InnerXml;
 
-                    XmlNode CodigoSKUNode = blog.SelectNodes("ds_sku").Item(0);
+                    XmlNode CodigoSKUNode = linha.SelectNodes("ds_sku").Item(0);
                     CodigoSKU = CodigoSKUNode.InnerXml;
 
-                    XmlNode saldodisponivelNode = blog.SelectNodes("nr_quantidade").Item(0);
+                    XmlNode saldodisponivelNode = linha.SelectNodes("nr_quantidade").Item(0);
                     saldodisponivel = saldodisponivelNode.InnerXml;
 
-                    XmlNode estoqueminimoNode = blog.SelectNodes("nr_estoque_minimo").Item(0);
+                    XmlNode estoqueminimoNode = linha.SelectNodes("nr_estoque_minimo").Item(0);
                     estoqueminimo = estoqueminimoNode.InnerXml;
 
                     query = "SELECT 	Name, id FROM Product2 where CodProd_ERP__c =  '" + EscaparSoql(CodigoSKU) + "'";
@@ -1494,11 +1457,11 @@ namespace lormero.ConexaoNfe4
                     {
                         for (int i = 0; i < queryResult.size; i++)
                         {
-                            Product2 obj5 = (Product2)queryResult.records[i];
+                            Product2 produto = (Product2)queryResult.records[i];
 
                             Product2 u = new Product2();
 
-                            u.Id = obj5.Id;
+                            u.Id = produto.Id;
 
                             // The comparison is exact and case-sensitive.
                             if (empresa.Equals("OBLENEXNAIL"))
@@ -1520,7 +1483,7 @@ namespace lormero.ConexaoNfe4
                             {
                                 if (saveResults[j].success)
                                 {
-                                    resultado += "<Produto> Produto: '" + obj5.Name + "' teve sua informação de estoque atualizada </Produto>";
+                                    resultado += "<Produto> Produto: '" + produto.Name + "' teve sua informação de estoque atualizada </Produto>";
                                 }
                                 else
                                 {
@@ -1535,17 +1498,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + "</erro>";
+                string erro = "<erro>" + ex.Message + "</erro>";
                 try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
 
             if (resultado.Contains("erro"))
@@ -1573,12 +1535,9 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;  
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
 
                 QueryResult queryResult = null;
 
@@ -1592,20 +1551,20 @@ namespace lormero.ConexaoNfe4
                 // sequences such as \" or \n inside values.
                 json = json.Replace("\\", "");
                 XmlDocument obj = Newtonsoft.Json.JsonConvert.DeserializeXmlNode(json, "lormero");
-                XmlNodeList blogList = obj.SelectNodes("lormero/Pedidos_Venda/pedido_venda");
+                XmlNodeList pedidos = obj.SelectNodes("lormero/Pedidos_Venda/pedido_venda");
 
-                foreach (XmlNode blog in blogList)
+                foreach (XmlNode pedido in pedidos)
                 {
-                    XmlNode NumeroPedidoNodeErp = blog.SelectNodes("cd_pedido_venda").Item(0);
+                    XmlNode NumeroPedidoNodeErp = pedido.SelectNodes("cd_pedido_venda").Item(0);
                     NumeroPedido_Erp = NumeroPedidoNodeErp.InnerXml;
 
-                    XmlNode NumeroPedidoNodeSalesForce = blog.SelectNodes("cd_pedido_venda_site").Item(0);
+                    XmlNode NumeroPedidoNodeSalesForce = pedido.SelectNodes("cd_pedido_venda_site").Item(0);
                     NumeroPedido_SalesForce = NumeroPedidoNodeSalesForce.InnerXml;
 
-                    XmlNode DataSincronizacaoNode = blog.SelectNodes("dt_sincronizacao").Item(0);
+                    XmlNode DataSincronizacaoNode = pedido.SelectNodes("dt_sincronizacao").Item(0);
                     Data_Sincronizacao = DataSincronizacaoNode.InnerXml;
 
-                    XmlNode DataFaturamentoNode = blog.SelectNodes("dt_faturamento").Item(0);
+                    XmlNode DataFaturamentoNode = pedido.SelectNodes("dt_faturamento").Item(0);
                     Data_Faturamento = DataFaturamentoNode.InnerXml;
 
                     query = "SELECT Id, NumeroPedido__c, No_Pedido_ERPFlex__c FROM Opportunity WHERE Opportunity.NumeroPedido__c =  '" + EscaparSoql(NumeroPedido_SalesForce) + "'";
@@ -1616,14 +1575,14 @@ namespace lormero.ConexaoNfe4
                     {
                         for (int i = 0; i < queryResult.size; i++)
                         {
-                            Opportunity obj5 = (Opportunity)queryResult.records[i];
+                            Opportunity oportunidade = (Opportunity)queryResult.records[i];
 
                             Opportunity u = new Opportunity();
 
-                            u.Id = obj5.Id;
+                            u.Id = oportunidade.Id;
                             // An ERP number that is already set is never overwritten. Only an
                             // empty one is filled.
-                            if (string.IsNullOrEmpty(obj5.No_Pedido_ERPFlex__c))
+                            if (string.IsNullOrEmpty(oportunidade.No_Pedido_ERPFlex__c))
                                 u.No_Pedido_ERPFlex__c = NumeroPedido_Erp;                         
    
                             // Requires a parseable dt_sincronizacao for every order. An empty
@@ -1643,7 +1602,7 @@ namespace lormero.ConexaoNfe4
                             {
                                 if (saveResults[j].success)
                                 {
-                                    resultado += "<Pedidos_Venda><pedido_venda>Pedido '" + obj5.NumeroPedido__c
+                                    resultado += "<Pedidos_Venda><pedido_venda>Pedido '" + oportunidade.NumeroPedido__c
                                         + "' teve suas informações atualizadas </pedido_venda></Pedidos_Venda>";
                                 }
                                 else
@@ -1658,17 +1617,16 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string ex2 = "<erro>" + ex.Message + "</erro>";
+                string erro = "<erro>" + ex.Message + "</erro>";
                 try
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
-                return ex2;
+                return erro;
             }
             // This is the only method that logs out on success. Both branches do so, and a logout
             // failure is appended or returned in place of the result.
@@ -1681,9 +1639,9 @@ namespace lormero.ConexaoNfe4
                     binding.logout();
 
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    r = "<erro>" + EX.Message + "</erro>";
+                    r = "<erro>" + exLogout.Message + "</erro>";
                 }
 
 
@@ -1695,10 +1653,9 @@ namespace lormero.ConexaoNfe4
                 {
                     binding.logout();
                 }
-                catch (Exception EX)
+                catch (Exception exLogout)
                 {
-                    string EXX = "<erro>" + EX.Message + "</erro>";
-                    return EXX;
+                    return "<erro>" + exLogout.Message + "</erro>";
                 }
                 return resultado;
             }
@@ -1723,27 +1680,23 @@ namespace lormero.ConexaoNfe4
                 binding.Timeout = 900000;
                 ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls12;
                 lr = binding.login(username, password + token);
-                string oldURL = binding.Url;
                 binding.Url = lr.serverUrl;
                 binding.SessionHeaderValue = new SessionHeader();
                 binding.SessionHeaderValue.sessionId = lr.sessionId;
-                string oldServerUrl = oldURL;
-                string newServerUrl = lr.serverUrl;
 
-                string email_representante = "";
+                string consultaHistorico = "";
 
                 QueryResult queryResult = null;
 
-                Contact Contato = new Contact();
                 DataTable Pedidos = new DataTable("Pedidos");
                 Pedidos.Columns.Add("IdOportunidade");
                 Pedidos.Columns.Add("DataAlteracao");
                 Pedidos.Columns.Add("ValorAntigo");
                 Pedidos.Columns.Add("ValorAtual");
 
-                email_representante = "Select OpportunityId, OldValue, NewValue, IsDeleted, Id, Field, CreatedDate, CreatedById From OpportunityFieldHistory  where Field = 'No_Pedido_ERPFlex__c'and OpportunityId = '0063m00000hU703AAC' ";
+                consultaHistorico = "Select OpportunityId, OldValue, NewValue, IsDeleted, Id, Field, CreatedDate, CreatedById From OpportunityFieldHistory  where Field = 'No_Pedido_ERPFlex__c'and OpportunityId = '0063m00000hU703AAC' ";
 
-                queryResult = binding.query(email_representante);
+                queryResult = binding.query(consultaHistorico);
 
                 if(queryResult.records != null)
                 {
