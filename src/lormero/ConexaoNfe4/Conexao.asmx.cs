@@ -37,13 +37,13 @@ namespace lormero.ConexaoNfe4
     [System.ComponentModel.ToolboxItem(false)]
     public class Conexao : System.Web.Services.WebService
     {
-        string v_HasValidXML;
+        string erroValidacaoXml;
         public Conexao()
         {
         }
-        string HasValidXML
+        string ErroValidacaoXml
         {
-            get{ return v_HasValidXML;}set{v_HasValidXML=value;}
+            get{ return erroValidacaoXml;}set{erroValidacaoXml=value;}
         }
          
         [WebMethod]
@@ -380,8 +380,7 @@ namespace lormero.ConexaoNfe4
             System.IO.File.Delete(Destino + @"\controle.pdf");
 
             System.IO.StreamReader reader = new StreamReader(Destino + @"\Etiqueta de envio.txt");
-            string XML = string.Empty;
-            XML = reader.ReadToEnd();
+            string XML = reader.ReadToEnd();
             reader.Close();
 
             System.IO.File.Delete(Destino + @"\Etiqueta de envio.txt");
@@ -501,8 +500,6 @@ namespace lormero.ConexaoNfe4
                 throw new Exception("Token Invalido.");
             }
 
-            AppSettingsReader oLerConfiguracao = new AppSettingsReader();
-
             try
             {
                 X509Certificate2 certificado = new X509Certificate2(caminho + @"\CERTIFICADO.PFX", "<CLIENT_CERTIFICATE_PASSWORD>");
@@ -548,7 +545,6 @@ namespace lormero.ConexaoNfe4
             CadConsultaCadastro4Soap12Client conscad = new CadConsultaCadastro4Soap12Client();
             conscad.Endpoint.Address = new EndpointAddress(strURL);
 
-            AppSettingsReader oLerConfiguracao = new AppSettingsReader();
             X509Certificate2 CertConsultaCadastro = new X509Certificate2(CaminhoCliente + @"\CERTIFICADO.PFX", Decrypt(codigo, "<DECRYPTION_KEY>", true));
 
             conscad.ClientCredentials.ClientCertificate.Certificate = CertConsultaCadastro;
@@ -618,9 +614,7 @@ namespace lormero.ConexaoNfe4
 
             INfeServicoAutorizacao servico = ServicoNfeFactory.CriaWsdlAutorizacao(Ambiente, RetornaCertificado());
 
-            string XML = "";
-
-            XML = objNode.OuterXml;
+            string XML = objNode.OuterXml;
 
             XmlDocument doc = new XmlDocument();
             doc.LoadXml(XML);
@@ -628,8 +622,6 @@ namespace lormero.ConexaoNfe4
             XmlNode resultado;
             string Zip = Convert.ToBase64String(NFe.Utils.Compressao.Zip(XML));
             resultado = servico.ExecuteZip(Zip);
-
-            string A = resultado.OuterXml;
 
             return resultado.OuterXml;
         }
@@ -733,7 +725,7 @@ namespace lormero.ConexaoNfe4
                 if (xmlValidar.SelectSingleNode("erro", ns) != null)
                 {
                     return
-                        "erro: " + xmlValidar.SelectSingleNode("erro", ns).OuterXml.ToString();
+                        "erro: " + xmlValidar.SelectSingleNode("erro", ns).OuterXml;
                 }
 
                 GnreConfigUF.GnreConfigUFSoapClient gnreConfigUf =
@@ -856,8 +848,6 @@ namespace lormero.ConexaoNfe4
 
         public X509Certificate2 BuscaNome(string caminho)
         {
-            AppSettingsReader oLerConfiguracao = new AppSettingsReader();
-
             try
             {
                 X509Certificate2 certificado = new X509Certificate2(caminho + @"\LORMERO.pfx", "<CERTIFICATE_PASSWORD>");
@@ -916,7 +906,7 @@ namespace lormero.ConexaoNfe4
 
             if (xmlValidar.SelectSingleNode("erro", ns) != null)
             {
-                return "erro: " + xmlValidar.SelectSingleNode("erro", ns).OuterXml.ToString();
+                return "erro: " + xmlValidar.SelectSingleNode("erro", ns).OuterXml;
             }
             else
             {
@@ -949,8 +939,7 @@ namespace lormero.ConexaoNfe4
 
                     if (retorno.OuterXml.Contains(".#@#."))
                     {
-                        string retornoFinal = retorno.OuterXml.Replace(".#@#.", "     ");
-                        return retornoFinal;
+                        return retorno.OuterXml.Replace(".#@#.", "     ");
                     }
 
                     return retorno.OuterXml;
@@ -970,11 +959,11 @@ namespace lormero.ConexaoNfe4
             ValidationEventHandler eventHandler =
            new ValidationEventHandler(ValidationEventHandler);
 
-            HasValidXML = string.Empty;
+            ErroValidacaoXml = string.Empty;
             doc.Validate(eventHandler);
 
             //verifica se na validação do xml deu erros então retorna classe com erro
-            if (HasValidXML != string.Empty)
+            if (ErroValidacaoXml != string.Empty)
             {
                 //monta o retorno de erro de validação no xml
 
@@ -987,7 +976,7 @@ namespace lormero.ConexaoNfe4
 
                 writer.WriteStartElement("erros");
                 EscreverElemento(writer, "erro",
-                                 "Falha no envio do lote, validação XSD: " + HasValidXML);
+                                 "Falha no envio do lote, validação XSD: " + ErroValidacaoXml);
                 writer.WriteEndElement();
 
                 xmlDoc.LoadXml(stringWriter.ToString());
@@ -1071,7 +1060,7 @@ namespace lormero.ConexaoNfe4
 
         private void ValidationEventHandler(object sender, ValidationEventArgs e)
         {
-            HasValidXML = e.Message;
+            ErroValidacaoXml = e.Message;
         }
 
         private static bool CustomValidation(Object sender, X509Certificate cert, X509Chain chain,
