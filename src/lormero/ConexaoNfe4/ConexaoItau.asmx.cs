@@ -59,8 +59,7 @@ namespace lormero.ConexaoNfe4
                     if (string.IsNullOrEmpty(token))
                         token = GetToken();
 
-                    string response = EnviarBoleto(token, boleto);
-                    return response;
+                    return EnviarBoleto(token, boleto);
                 }
                 catch (Exception ex)
                 {
@@ -116,9 +115,9 @@ namespace lormero.ConexaoNfe4
 
             try
             {
-                HttpResponseMessage responseToken2 = httpClient.SendAsync(httprequestmessage).Result;
-                responseToken2.EnsureSuccessStatusCode();
-                responseToken = responseToken2.Content.ReadAsStringAsync().Result;
+                HttpResponseMessage respostaHttp = httpClient.SendAsync(httprequestmessage).Result;
+                respostaHttp.EnsureSuccessStatusCode();
+                responseToken = respostaHttp.Content.ReadAsStringAsync().Result;
             }
             catch (Exception ex)
             {

@@ -44,8 +44,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
-                return "Erro: ao buscar pedido na plataforma " + msg;
+                return "Erro: ao buscar pedido na plataforma " + ex.Message;
             }
         }
         [WebMethod]

@@ -46,10 +46,8 @@ namespace lormero.ConexaoNfe4
                         resposta = streamReader.ReadToEnd();
                     }
 
-                    var responseText = resposta;
-
-                    if (!String.IsNullOrEmpty(responseText))
-                        return responseText = responseText.Replace("\\/", "/");
+                    if (!String.IsNullOrEmpty(resposta))
+                        return resposta.Replace("\\/", "/");
                     else
                         return "{ 'Erro': { 'erro': ' não houve retorno dos pedidos: ao pegar o json de resposta no momento de fazer a requisição, o json veio vazio'} }";
 
@@ -58,9 +56,7 @@ namespace lormero.ConexaoNfe4
                 }
                 catch (Exception ex)
                 {
-                    string msg = ex.Message;
-
-                    return "{ 'Erro': { 'erro ': 'ao importar pedidos " + msg + "'} }";
+                    return "{ 'Erro': { 'erro ': 'ao importar pedidos " + ex.Message + "'} }";
                 }
             }
             else
@@ -87,10 +83,8 @@ namespace lormero.ConexaoNfe4
                     resposta = streamReader.ReadToEnd();
                 }
 
-                var responseText = resposta;
-
-                if (!String.IsNullOrEmpty(responseText))
-                    return responseText;
+                if (!String.IsNullOrEmpty(resposta))
+                    return resposta;
                 else
                     return "{ 'Erro': { 'erro': ' não houve retorno dos produtos: ao pegar o json de resposta no momento de fazer a requisição, o json veio vazio'} }";
 
@@ -99,9 +93,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string msg = ex.Message;
-
-                return "{ 'Erro': { 'erro ': 'ao importar produtos " + msg + "'} }";
+                return "{ 'Erro': { 'erro ': 'ao importar produtos " + ex.Message + "'} }";
             }
 
 
@@ -143,10 +135,8 @@ namespace lormero.ConexaoNfe4
                         resposta = streamReader.ReadToEnd();
                     }
 
-                    var responseText = resposta;
-
-                    if (!String.IsNullOrEmpty(responseText))
-                        return responseText = responseText.Replace("\\/", "/");
+                    if (!String.IsNullOrEmpty(resposta))
+                        return resposta.Replace("\\/", "/");
                     else
                         return "{ 'Erro': { 'erro': ' não houve retorno dos pedidos: ao pegar o json de resposta no momento de fazer a requisição, o json veio vazio'} }";
 
@@ -155,9 +145,7 @@ namespace lormero.ConexaoNfe4
                 }
                 catch (Exception ex)
                 {
-                    string msg = ex.Message;
-
-                    return "{ 'Erro': { 'erro ': 'ao importar pedidos " + msg + "'} }";
+                    return "{ 'Erro': { 'erro ': 'ao importar pedidos " + ex.Message + "'} }";
                 }
             }
             else

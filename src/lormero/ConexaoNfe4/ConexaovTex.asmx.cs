@@ -51,8 +51,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "{ 'Erro': { 'erro ': 'ao gerar token de acesso Vtex " + erro + "'} }";
+                return "{ 'Erro': { 'erro ': 'ao gerar token de acesso Vtex " + ex.Message + "'} }";
             }
 
         }
@@ -100,8 +99,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao buscar categorias Vtex " + erro;
+                return "Erro: ao buscar categorias Vtex " + ex.Message;
             }
         }
 
@@ -147,8 +145,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao criar categoria Vtex " + erro;
+                return "Erro: ao criar categoria Vtex " + ex.Message;
             }
         }
 
@@ -200,8 +197,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao buscar Marcas Vtex " + erro;
+                return "Erro: ao buscar Marcas Vtex " + ex.Message;
             }
         }
 
@@ -247,8 +243,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro': ao criar marca Vtex " + erro;
+                return "Erro': ao criar marca Vtex " + ex.Message;
             }
 
         }
@@ -290,10 +285,6 @@ namespace lormero.ConexaoNfe4
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
                             request.GetResponse().Close();
-                        }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
                         }
                     }
 
@@ -345,10 +336,6 @@ namespace lormero.ConexaoNfe4
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
                             request.GetResponse().Close();
-                        }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
                         }
                     }
 
@@ -409,8 +396,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao vincular imagem ao SKU" + erro;
+                return "Erro: ao vincular imagem ao SKU" + ex.Message;
             }
         }
 
@@ -453,8 +439,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao buscar os skus Vtex " + erro;
+                return "Erro: ao buscar os skus Vtex " + ex.Message;
             }
         }
 
@@ -497,8 +482,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao buscar publicação Vtex " + erro;
+                return "Erro: ao buscar publicação Vtex " + ex.Message;
             }
         }
 
@@ -538,10 +522,6 @@ namespace lormero.ConexaoNfe4
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
                             request.GetResponse().Close();
-                        }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
                         }
                     }
 
@@ -593,10 +573,6 @@ namespace lormero.ConexaoNfe4
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
                             request.GetResponse().Close();
-                        }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
                         }
                     }
 
@@ -652,10 +628,6 @@ namespace lormero.ConexaoNfe4
                             streamReader.Close();
                             request.GetResponse().Close();
                         }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
-                        }
                     }
 
                     if (!String.IsNullOrEmpty(responseText))
@@ -709,8 +681,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "{ 'Erro': { 'erro ': 'ao buscar lista de armazens " + erro + "'} }";
+                return "{ 'Erro': { 'erro ': 'ao buscar lista de armazens " + ex.Message + "'} }";
             }
         }
         #endregion
@@ -752,8 +723,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao buscar lista de pedidos na plataforma " + erro;
+                return "Erro: ao buscar lista de pedidos na plataforma " + ex.Message;
             }
         }
 
@@ -796,8 +766,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao buscar pedido na plataforma " + erro;
+                return "Erro: ao buscar pedido na plataforma " + ex.Message;
             }
         }
 
@@ -863,8 +832,7 @@ namespace lormero.ConexaoNfe4
             }
             catch (Exception ex)
             {
-                string erro = ex.Message;
-                return "Erro: ao atualizar status do pedido para Manuseio na plataforma " + erro;
+                return "Erro: ao atualizar status do pedido para Manuseio na plataforma " + ex.Message;
             }
 
         }
@@ -1134,10 +1102,6 @@ namespace lormero.ConexaoNfe4
                             streamReader.Close();
                             request.GetResponse().Close();
                         }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
-                        }
                     }
 
                     if (!String.IsNullOrEmpty(responseText))
@@ -1183,10 +1147,6 @@ namespace lormero.ConexaoNfe4
                             responseText = streamReader.ReadToEnd();
                             streamReader.Close();
                             request.GetResponse().Close();
-                        }
-                        else
-                        {
-                            var retorno = response.StatusDescription;
                         }
                     }
 
